@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+
+public class Crow : MonoBehaviour {
+	
+	private const string flyout = "idle_fly_in_01";
+	private const string flyin = "tap_react_01";
+	private const string ani1 = "idle_look_01";
+	private const string ani2 = "idle_ruffle_01";
+	private Animation animation;
+    private bool isInTrigger;
+    public GameObject body;
+	public AudioClip inSound;
+	public AudioClip outSound;
+	
+	/// <summary>
+	/// These states are read each frame from the animations that are playing.
+	/// </summary>
+	private bool isFlyin, isFlyout;
+    private bool flag;
+    public float waittime = 3;
+	
+	private void Awake () {
+		animation = gameObject.GetComponent<Animation>();
+	}
+	
+	private void Update () {		
+		isFlyin = animation.IsPlaying(flyin);
+		isFlyout = animation.IsPlaying(flyout);
+		// The crow reappears only when no fly animation is running and the player is outside the
+		// trigger.
+		if(!body.activeSelf && !isFlyin && !isFlyout && !isInTrigger)
+		{
+			playAnimition();
+			body.SetActive(true);
+		}
+		else if(!isFlyin && !isFlyout && !animation.isPlaying && !isInTrigger)
+		{
+			playAnimition();
+		}
+		else if(!isFlyin && body.activeSelf && !animation.isPlaying && isInTrigger)
+		{
+			body.SetActive(false);
+		}	
+	}
+	
+	public void FlyIn()
+	{
+		if(!isFlyin && !isFlyout && body.activeSelf)
+        {
+			GameTools.PlayEff(audio, inSound);
+			animation.Play(flyin);
+        }
+        flag = false;
+        isInTrigger = true;
+	}
+	
+	public void FlyOut()
+	{
+        // flag lets a FlyIn during the wait cancel this fly-out.
+        flag = true;
+        StartCoroutine(waitForTime());
+		
+	}
+
+    IEnumerator waitForTime()
+    {
+        yield return new WaitForSeconds(waittime);
+
+        // && binds before ||, so a hidden body always triggers the fly-out, whatever the flag
+        // says.
+        if (!body.activeSelf || !animation.isPlaying && isFlyin && flag)
+        {
+            body.SetActive(true);
+            GameTools.PlayEff(audio, outSound);
+            animation.Play(flyout);
+            isInTrigger = false;
+        }
+    }
+	
+	private void playAnimition(){
+		// Range(1,10) gives 1..9, so ani1 has a 4 in 9 chance.
+		int r = Random.Range(1,10);
+		if(r<5)
+			animation.Play(ani1);
+		else 
+			animation.Play(ani2);
+		
+	}
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public enum eGameState
+{
+    None,
+    WaveBegin,
+    WaveEnd,
+    Win,
+    Faild,
+    Pause
+}
+
+public class GameState : MonoBehaviour {
+    /// <summary>
+    /// Static, so one state is shared by every scene and survives scene loads.
+    /// </summary>
+    public static eGameState state;
+}

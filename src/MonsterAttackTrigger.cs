@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Links this object back to its Monster.
+/// </summary>
+public class MonsterAttackTrigger : MonoBehaviour {
+
+    public Monster monster;
+}

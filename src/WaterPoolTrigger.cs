@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class WaterPoolTrigger : MonoBehaviour
+{
+    public TweenPosition tweenPosition;
+    bool isActive;
+
+    /// <summary>
+    /// Any collider entering starts the tween, and only the first time until reset.
+    /// </summary>
+    void OnTriggerEnter()
+    {
+        if (!isActive)
+        {
+            isActive = true;
+            tweenPosition.enabled = true;
+            tweenPosition.PlayForward();
+        }
+    }
+
+	void InitReset(ResurrectPoint rp){
+		rp.resetAction += ResetState;
+	}
+
+    /// <summary>
+    /// Snaps the tween target back to from and stops it, so the next trigger plays from the start.
+    /// </summary>
+    void ResetState()
+    {
+        isActive = false;
+        tweenPosition.enabled = false;
+        tweenPosition.transform.localPosition = tweenPosition.from;
+    }
+}
