@@ -219,7 +219,7 @@ public class BossBase : MonoBehaviour
                     if (!isNewAI)
                     {
                         PlayerControl.self.transform.position = winCamera.transform.position;
-                        LanbeRa.TSingleton<TmpRecordMgr>.Instance.playerStat.enemy++;
+                        LanbeRa.TSingleton<TmpRecordMgr>.Instance.playerStat.Enemy++;
                         if (!PlayerControl.self.isUseHammer)
                         {
 

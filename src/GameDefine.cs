@@ -2,6 +2,7 @@ using UnityEngine;
 
 public static class GameDefine
 {
+    public enum StrongerType { all = 8 } // 8 pets
     public static int DeadCost;
     /// <summary>
     /// Continuing after death is free until this value is reassigned.

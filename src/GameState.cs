@@ -7,7 +7,12 @@ public enum eGameState
     WaveEnd,
     Win,
     Faild,
-    Pause
+    Pause,
+    init,
+    entrance,
+    running,
+    dead,
+    mission_complete
 }
 
 public class GameState : MonoBehaviour {

@@ -1,0 +1,10 @@
+public enum BoxType
+{
+    breakableBox,
+    explodableBox,
+    stone,
+    bombStone,
+    randomBox,
+    headOnlyStone,
+    unknow
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared UI helpers.
+/// </summary>
+public class ComFunction {
+	public static ComFunction self = new ComFunction();
+
+	/// <summary>
+	/// The first count sprites get on, the rest off; pixelPerfect resizes them (stars).
+	/// </summary>
+	public void ChangeImgName(UISprite[] s, int count, string on, string off, bool pixelPerfect) {
+		for (int i = 0; i < s.Length; i++) {
+			s[i].spriteName = i < count ? on : off;
+			if (pixelPerfect)
+				s[i].MakePixelPerfect();
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public enum E_Face
+{
+    Left = -1,
+    Right = 1
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// RMB is 0: DieOverPanel2 reads DeadContinue == 0 as the real-money path.
+/// </summary>
+public enum PayMethod
+{
+    RMB,
+    Diamond,
+    free
+}

@@ -1,0 +1,8 @@
+public enum TriggerType
+{
+    explode,
+    head,
+    step,
+    roundBall,
+    spinBall
+}

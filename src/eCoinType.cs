@@ -1,0 +1,7 @@
+public enum eCoinType
+{
+    gold,
+    silver,
+    big_coin,
+    heart
+}

@@ -1,0 +1,21 @@
+public enum eProp
+{
+    magnet,
+    heart,
+    luckyCoin,
+    flight,
+    doughnut,
+    star,
+    nut,
+    apple,
+    orange,
+    banana,
+    watermelon,
+    Chest,
+    Honey,
+    JinGubang,
+    JiJiaMao,
+    hongbao,
+    hammer,
+    baoxiangBoss
+}
