@@ -694,7 +694,7 @@ public class BossBase : MonoBehaviour
         for(int i = 0; i < drop.coinCnt && drop.coinPrefab != null; i++)
         {
             Vector3 pos = transform.position + (i - halfCnt) * Vector3.right;
-            Quaternion rotation = Quaternion.AngleAxis(drop.angleStep * (i - halfCnt), Vector3.up);
+            Quaternion rotation = Quaternion.AngleAxis(drop.angleStep * (i - halfCnt), Vector3.forward);
             GameObject coin = Instantiate(drop.coinPrefab, pos, Quaternion.identity) as GameObject;
             coin.rigidbody.velocity = 15 * (rotation * Vector3.up);
             // Each coin's mass is reduced to a fifth.

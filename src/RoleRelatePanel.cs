@@ -305,7 +305,7 @@ public class RoleRelatePanel : MonoBehaviour
 				return;
 			}
 		}
-		if (GameRecordUtil.GetRoleLevel(8) >= ConfigManager.Instance.RoleMaxLevel)
+		if (GameRecordUtil.GetRoleLevel(8) < ConfigManager.Instance.RoleMaxLevel)
 		{
 			this.ToXeGift.SetActive(false);
 			this.ToXeGift.transform.parent = this.topRight;

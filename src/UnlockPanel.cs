@@ -143,7 +143,7 @@ public class UnlockPanel : MonoBehaviour {
                         GameRecordUtil.SetMissionOpen(i);
                         // Levels are 1-based while LevelList is 0-based, hence i - 1; levels
                         // without a list entry just skip the refresh.
-                        if (MissionPanel.self.LevelList.Length > i && MissionPanel.self.LevelList[i - 1] != null)
+                        if (MissionPanel.self.LevelList.Length >= i && MissionPanel.self.LevelList[i - 1] != null)
                         {
                             MissionPanel.self.LevelList[i - 1].UpdateUI();
                         }

@@ -135,9 +135,9 @@ public class pet_Item : MonoBehaviour {
 			return;
 		}
 		
-		// This branch draws the full card only at level 0; all other levels go to the else branch,
-		// which hides the controls.
-		if(Pet_Manager.GetPetLevel(petIndex)==0)
+		// An owned pet (level 1..3) gets the full card; a pet not owned yet (level 0) goes to the else
+		// branch, which hides the controls.
+		if(Pet_Manager.GetPetLevel(petIndex)!=0)
 		{
 			setButtonVisible(true);
 			buttonHatch.SetActive(Pet_Manager.GetPetLevel(petIndex)!=3);
@@ -515,7 +515,7 @@ public class pet_Item : MonoBehaviour {
 		tsReward.PlayForward();
 		
 		
-		DataUtil.SetBool("haveReward"+petIndex.ToString(),false);
+		DataUtil.SetBool("haveReward_"+petIndex.ToString(),false);
 		searchLabel.text="寻 宝";
 		getRewardButton.SetActive(false);
 		buttonSearch.SetActive(true);
