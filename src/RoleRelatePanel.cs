@@ -305,7 +305,7 @@ public class RoleRelatePanel : MonoBehaviour
 				return;
 			}
 		}
-		if (GameRecordUtil.GetRoleLevel(8) < ConfigManager.Instance.RoleMaxLevel)
+		if (GameRecordUtil.GetRoleLevel(8) >= ConfigManager.Instance.RoleMaxLevel)
 		{
 			this.ToXeGift.SetActive(false);
 			this.ToXeGift.transform.parent = this.topRight;
@@ -426,7 +426,7 @@ public class RoleRelatePanel : MonoBehaviour
 			UIManager.instance.ShowPanel("Panel_DashengGift", 700);
 			LanbeRa.TSingleton<TmpRecordMgr>.Instance.CurrentMission = -1;
 		}
-		else if (LanbeRa.TSingleton<TmpRecordMgr>.Instance.CurrentMission == 4 && !LanbeRa.TSingleton<TmpRecordMgr>.Instance.isOverNext && GameRecordUtil.GetRoleLevel(8) >= ConfigManager.Instance.RoleMaxLevel)
+		else if (LanbeRa.TSingleton<TmpRecordMgr>.Instance.CurrentMission == 4 && !LanbeRa.TSingleton<TmpRecordMgr>.Instance.isOverNext && GameRecordUtil.GetRoleLevel(8) < ConfigManager.Instance.RoleMaxLevel)
 		{
 			UIManager.instance.ShowPanel("Panel_JijiaGift", 700);
 			LanbeRa.TSingleton<TmpRecordMgr>.Instance.CurrentMission = -1;
