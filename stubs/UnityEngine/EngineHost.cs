@@ -93,7 +93,15 @@ namespace UnityEngine
                 Array.Sort(subs, (a, b) => string.CompareOrdinal(a.Name, b.Name));
                 t = subs[0];
             }
-            return new GameObject(name).AddComponent(t);
+            return new GameObject(name).AddComponent(t, Strings);
+        }
+
+        // A placeholder's own strings are "" as a scene stores them; its references stay empty.
+        static void Strings(Component c)
+        {
+            for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in Serialized(t))
+                    if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
         }
 
         static object Fill(Type t, int depth)
