@@ -38,6 +38,9 @@ public class ScoreManager : MonoBehaviour
     {
         if (type == eCoinType.heart)
         {
+            // The heart pickup (PropTrigger) gives back one heart here.
+            if (PlayerControl.self != null)
+                PlayerControl.self.OnHeal(1);
             CraateFruit(heart, showTime);
             return;
         }
