@@ -9,7 +9,6 @@ public class UIManager : MonoBehaviour
 {
     public static UIManager instance;
     Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
-    Dictionary<string, int> depths = new Dictionary<string, int>();
 
     void Awake()
     {
@@ -38,8 +37,7 @@ public class UIManager : MonoBehaviour
             go.name = name;
             panels[name] = go;
         }
-        // No UIPanel in this build to draw by depth; the value is kept per panel.
-        depths[name] = depth;
+        // depth orders NGUI panels when drawn; nothing is drawn in this build.
         go.SetActive(true);
         return go;
     }

@@ -23,9 +23,14 @@ public static class World
         EngineHost.ClearPrefs();
         AndroidJavaObject.ClearCalls();
         foreach (Type t in typeof(ConfigManager).Assembly.GetTypes())
+        {
             for (Type b = t.BaseType; b != null; b = b.BaseType)
                 if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(LanbeRa.TSingleton<>))
                     b.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // Static events outlive the scene: a new process starts with no subscribers.
+            foreach (EventInfo e in t.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                t.GetField(e.Name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
         Time.timeScale = 1f;
         GameState.state = eGameState.None;
     }
