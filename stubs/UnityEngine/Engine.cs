@@ -170,6 +170,8 @@ namespace UnityEngine
             Resume(c => c.frame < f && (c.wait == Coroutine.Wait.Frame || c.wait == Coroutine.Wait.Seconds && Time.time + 1e-5f >= c.until));
             RunInvokes();
             foreach (var c in Ticking()) c.EngineFrame(sdt);
+            foreach (var b in Running())
+                if (b.started && b.onEnabled && !b.destroyed && b.GetComponent<Animator>() is Animator an && an.enabled) Message(b, "OnAnimatorMove");
             foreach (var b in Running()) if (b.started) Message(b, "LateUpdate");
             Resume(c => c.wait == Coroutine.Wait.EndOfFrame);
             foreach (var p in pendingDestroy.ToArray())

@@ -179,4 +179,74 @@ public class BossTests
         Assert.True(platform.transform.position == new Vector3(30, 50, 0));
         Assert.Empty(EngineHost.LogErrors);
     }
+
+    [Fact]
+    public void J27_Boss02_summons_minions_and_the_tip_points_to_it_off_screen()
+    {
+        Boss02 boss = Level<Boss02>(b =>
+        {
+            GameObject m = new GameObject("minion", typeof(Rigidbody), typeof(AudioSource));
+            m.SetActive(false);
+            new GameObject("model", typeof(Animator)).transform.parent = m.transform;
+            EngineHost.Wire(m.AddComponent<Monster>());
+            (b.monsters, b.generateInterval) = (new[] { new BossMonster { hp = 2, obj = m } }, 1);
+            GameObject.Find("spot").transform.position = new Vector3(20, 0, 0);
+        });
+        Camera.main.transform.position = new Vector3(0, 0, -20);
+        PlayerControl.self.OnInitOver();
+        EngineHost.Step();
+        Assert.False(PlayPanel.self.bossTip.activeSelf);
+        Assert.Null(GameObject.Find("minion(Clone)"));
+        EngineHost.StepSeconds(1);
+        GameObject minion = GameObject.Find("minion(Clone)");
+        Assert.Equal((true, 20f, 2), (minion.activeSelf, minion.transform.position.x, minion.GetComponent<Monster>().maxHP));
+        Assert.True(minion.rigidbody.velocity.y > 70);
+        Assert.True(boss.GetComponentInChildren<Animator>().GetBool("doSummon"));
+        boss.transform.position = new Vector3(500, 0, 0);
+        EngineHost.Step();
+        Assert.True(PlayPanel.self.bossTip.activeSelf);
+        Assert.Empty(EngineHost.LogErrors);
+    }
+
+    [Fact]
+    public void J27_Boss04_throws_a_ball_at_the_hero_in_view_and_the_ball_hurts_him()
+    {
+        Level<Boss04>(b =>
+        {
+            (b.doAttack, b.direction, b.ballForce, b.throwBallDelay) = (true, -1, 20, 0.5f);
+            b.ballPrefab = EngineHost.CreatePrefab("ball", typeof(SphereCollider), typeof(Rigidbody), typeof(Boss04Meteorite));
+        });
+        PlayerControl hero = PlayerControl.self;
+        hero.gameObject.layer = Layer.playerIndex; // the layer the hero prefab is saved on
+        hero.OnInitOver();
+        EngineHost.StepSeconds(0.4f);
+        Assert.Null(GameObject.Find("ball(Clone)"));
+        EngineHost.StepSeconds(0.2f);
+        GameObject ball = GameObject.Find("ball(Clone)");
+        Assert.Equal(-20f, ball.rigidbody.velocity.x);
+        ball.SendMessage("OnTriggerEnter", hero.collider);
+        Assert.Equal(4, hero.RealHP);
+        Assert.Empty(EngineHost.LogErrors);
+    }
+
+    [Fact]
+    public void J27_Boss02Control_platform_sinks_to_a_spot_rocks_rises_and_starts_again()
+    {
+        World.Fresh();
+        GameObject rock = new GameObject("rock");
+        rock.SetActive(false);
+        Boss02Control c = rock.AddComponent<Boss02Control>();
+        c.spots = new[] { new GameObject("spot").transform };
+        c.spots[0].position = new Vector3(5, 0, 0);
+        (c.upHeight, c.upDownSpeed, c.downStayTime, c.upStayTime, c.rotateTo, c.rotateSpeed) = (10, 10, 1, 1, new Vector3(0, 0, 10), 1);
+        rock.SetActive(true);
+        Assert.Equal(new Vector3(5, 10, 0), rock.transform.position);
+        EngineHost.StepSeconds(1.05f);
+        Assert.Equal(new Vector3(5, 0, 0), rock.transform.position);
+        Assert.Equal(10, rock.transform.localEulerAngles.z, 1);
+        EngineHost.StepSeconds(2);
+        Assert.True(rock.transform.position.y >= 10 && rock.transform.position.x < 5);
+        EngineHost.StepSeconds(1.2f);
+        Assert.True(rock.transform.position.x == 5 && rock.transform.position.y < 9 && rock.transform.localEulerAngles.z == 0);
+    }
 }

@@ -207,4 +207,62 @@ public class LevelTests
         Assert.True(frog.GetComponent<Animation>().isPlaying);
         Assert.Equal(2, seen.n);
     }
+
+    [Fact]
+    public void J32_UpDownStone_thuds_each_time_it_comes_back_down()
+    {
+        World.Fresh();
+        GameObject g = new GameObject("stone", typeof(AudioSource));
+        TweenPosition tw = g.AddComponent<TweenPosition>();
+        (tw.to, tw.style) = (new Vector3(0, 10, 0), UITweener.Style.PingPong);
+        UpDownStone s = g.AddComponent<UpDownStone>();
+        s.sound = new AudioClip();
+        EngineHost.StepSeconds(0.9f);
+        Assert.False(g.audio.isPlaying);
+        EngineHost.StepSeconds(1);
+        Assert.True(g.audio.isPlaying && g.audio.clip == s.sound);
+    }
+
+    [Fact]
+    public void J32_TreeFall_turns_on_its_root_and_thuds_on_solid_ground_only()
+    {
+        World.Fresh();
+        GameObject tree = new GameObject("tree", typeof(Rigidbody), typeof(AudioSource));
+        tree.rigidbody.centerOfMass = Vector3.up * 5;
+        tree.AddComponent<TreeFall>().sound = new AudioClip();
+        Assert.Equal(Vector3.zero, tree.rigidbody.centerOfMass);
+        tree.SendMessage("OnTriggerEnter", new GameObject("rock", typeof(SphereCollider), typeof(Rigidbody)).collider);
+        Assert.False(tree.audio.isPlaying);
+        tree.SendMessage("OnTriggerEnter", new GameObject("ground", typeof(BoxCollider)).collider);
+        Assert.True(tree.audio.isPlaying);
+    }
+
+    [Fact]
+    public void J32_PlatformControl_lets_the_hero_pass_up_through_its_platform()
+    {
+        PlayerControl hero = Level(true);
+        GameObject board = new GameObject("board", typeof(BoxCollider));
+        board.transform.position = hero.transform.position;
+        EngineHost.Step();
+        Assert.NotEqual(Layer.PlayerFlashIndex, hero.gameObject.layer);
+        board.AddComponent<PlatformControl>();
+        EngineHost.Step();
+        Assert.Equal(Layer.PlayerFlashIndex, hero.gameObject.layer);
+    }
+
+    [Fact]
+    public void J32_AnimatorControl_keeps_a_walking_model_on_its_parent_path()
+    {
+        World.Fresh();
+        GameObject model = new GameObject("model", typeof(Animator), typeof(AnimatorControl));
+        model.transform.parent = new GameObject("monster01").transform;
+        model.transform.parent.position = new Vector3(3, 0, 0);
+        model.transform.position = new Vector3(3, 2, 0);
+        model.GetComponent<Animator>().Play("Walk");
+        EngineHost.Step();
+        Assert.Equal(new Vector3(3, 0, 0), model.transform.position);
+        (model.name, model.transform.position) = ("monster04", new Vector3(3, 2, 0));
+        EngineHost.Step();
+        Assert.Equal(new Vector3(3, 2, 0), model.transform.position);
+    }
 }
