@@ -10,19 +10,9 @@ public class BossTests
     // in the scene) with its model; setup sets the inspector values before it wakes.
     static T Level<T>(Action<T> setup = null) where T : BossBase
     {
-        World.Boot();
-        World.Panel<PlayPanel>("game_running");
+        World.HeroLevel();
         World.Panel<BossPanel>("boss_UI");
         EngineHost.RegisterPrefab("UI/game_COMPLETE", EngineHost.CreatePrefab("game_COMPLETE"));
-        GameObject chr = EngineHost.CreatePrefab("XiongDa", typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Animator), typeof(PlayerControl));
-        chr.rigidbody.useGravity = false;
-        EngineHost.Wire(chr.GetComponent<PlayerControl>());
-        chr.GetComponent<PlayerControl>().flight.fligtObject = new GameObject("wing");
-        EngineHost.RegisterPrefab("prefab/chr/XiongDa", chr);
-        EngineHost.RegisterPrefab("EasyTouch", EngineHost.CreatePrefab("EasyTouch"));
-        new GameObject("Player");
-        EngineHost.Place<CameraControl>(new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
-        UIManager.instance.ShowPanel("game_running");
         new GameObject("spot").transform.parent = new GameObject("MonsterManager").transform;
         new GameObject("Position").transform.parent = new GameObject("Game Complete").transform;
 

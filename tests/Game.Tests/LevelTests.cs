@@ -8,22 +8,12 @@ public class LevelTests
     // CameraControl, in the running state when run is set.
     static PlayerControl Level(bool run = false)
     {
-        World.Boot();
-        World.Panel<PlayPanel>("game_running");
+        World.HeroLevel();
         EngineHost.RegisterPrefab("UI/game_COMPLETE", EngineHost.CreatePrefab("game_COMPLETE"));
-        GameObject chr = EngineHost.CreatePrefab("XiongDa", typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Animator), typeof(PlayerControl));
-        chr.rigidbody.useGravity = false;
-        EngineHost.Wire(chr.GetComponent<PlayerControl>());
-        chr.GetComponent<PlayerControl>().flight.fligtObject = new GameObject("wing");
-        EngineHost.RegisterPrefab("prefab/chr/XiongDa", chr);
-        EngineHost.RegisterPrefab("EasyTouch", EngineHost.CreatePrefab("EasyTouch"));
         GameObject music = new GameObject("music", typeof(AudioSource));
         music.SetActive(false);
         music.AddComponent<MusicManager>().isBackgroundMusic = true;
         music.SetActive(true);
-        new GameObject("Player");
-        EngineHost.Place<CameraControl>(new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
-        UIManager.instance.ShowPanel("game_running");
         if (run) PlayerControl.self.OnInitOver();
         EngineHost.Step();
         return PlayerControl.self;

@@ -7,19 +7,7 @@ public class MonsterTests
     // Monster placed inactive (as saved in the scene) with its model, triggers and walk state.
     static Monster Level(out PlayerControl hero)
     {
-        World.Boot();
-        World.Panel<PlayPanel>("game_running");
-        GameObject chr = EngineHost.CreatePrefab("XiongDa", typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Animator), typeof(PlayerControl));
-        chr.rigidbody.useGravity = false;
-        EngineHost.Wire(chr.GetComponent<PlayerControl>());
-        chr.GetComponent<PlayerControl>().flight.fligtObject = new GameObject("wing");
-        EngineHost.RegisterPrefab("prefab/chr/XiongDa", chr);
-        EngineHost.RegisterPrefab("EasyTouch", EngineHost.CreatePrefab("EasyTouch"));
-        new GameObject("Player");
-        GameObject cam = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        EngineHost.Place<CameraControl>(cam);
-        UIManager.instance.ShowPanel("game_running");
-        hero = PlayerControl.self;
+        hero = World.HeroLevel();
 
         GameObject go = new GameObject("monster01", typeof(Rigidbody), typeof(AudioSource));
         go.SetActive(false);

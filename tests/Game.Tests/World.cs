@@ -49,6 +49,26 @@ public static class World
         return c;
     }
 
+    /// <summary>
+    /// A level with the HUD: the saved hero's prefab (XiongDa) and EasyTouch registered, CameraControl on the main
+    /// camera spawning the hero, "game_running" shown.
+    /// </summary>
+    public static PlayerControl HeroLevel()
+    {
+        Boot();
+        Panel<PlayPanel>("game_running");
+        GameObject chr = EngineHost.CreatePrefab("XiongDa", typeof(CapsuleCollider), typeof(Rigidbody), typeof(AudioSource), typeof(Animator), typeof(PlayerControl));
+        chr.rigidbody.useGravity = false;
+        EngineHost.Wire(chr.GetComponent<PlayerControl>());
+        chr.GetComponent<PlayerControl>().flight.fligtObject = new GameObject("wing");
+        EngineHost.RegisterPrefab("prefab/chr/XiongDa", chr);
+        EngineHost.RegisterPrefab("EasyTouch", EngineHost.CreatePrefab("EasyTouch"));
+        new GameObject("Player");
+        EngineHost.Place<CameraControl>(new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
+        UIManager.instance.ShowPanel("game_running");
+        return PlayerControl.self;
+    }
+
     /// <summary>Registers a panel prefab "UI/name" carrying T, its fields wired as a scene holds them.</summary>
     public static GameObject Panel<T>(string name) where T : Component
     {
