@@ -50,4 +50,83 @@ public partial class HeroTests
         Assert.Equal("20", Spot<UILabel>("coins").gameObject.AddComponent<CoinLabel>().GetComponent<UILabel>().text);
         Assert.Empty(EngineHost.LogErrors);
     }
+
+    [Fact]
+    public void J24_fruits_chest_honey_count_fruit_icons_pop_and_a_star_shows_below_three()
+    {
+        Level();
+        ScoreManager s = ScoreManager.self;
+        s.fruit.apple = EngineHost.CreatePrefab("a"); s.fruit.orange = EngineHost.CreatePrefab("o");
+        s.fruit.banana = EngineHost.CreatePrefab("b"); s.fruit.watermelon = EngineHost.CreatePrefab("w");
+        GameObject star = CameraControl.self.Star;
+        star.SetActive(false);
+        TmpRecordMgr.Instance.Star = 3;
+        foreach (eProp t in new[] { eProp.apple, eProp.orange, eProp.banana, eProp.watermelon, eProp.watermelon, eProp.Chest, eProp.Honey, eProp.star })
+            Pick(t);
+        PlayerStat st = TmpRecordMgr.Instance.playerStat;
+        Assert.Equal(new[] { 1, 1, 1, 2, 1, 1 }, new[] { st.Apple, st.Orange, st.Banana, st.WaterMelon, st.Chest, TmpRecordMgr.Instance.Honey });
+        Assert.Equal(5, s.transform.childCount);
+        Assert.False(star.activeSelf);
+        TmpRecordMgr.Instance.Star = 2;
+        Pick(eProp.star);
+        Assert.True(star.activeSelf);
+        EngineHost.StepSeconds(0.6f);
+        Assert.Equal(0, s.transform.childCount);
+    }
+
+    [Fact]
+    public void J24_hongbao_opens_its_panel_freezing_play_until_JumpToNextPanel()
+    {
+        PlayerControl p = Level();
+        World.Panel<hongbaoPanel>("hongbaoPanel");
+        Pick(eProp.hongbao);
+        PlayPanel.self.OnRightPress(true);
+        float x = p.transform.position.x;
+        EngineHost.StepSeconds(0.3f);
+        Assert.True(UIManager.instance.IsPanelActive("hongbaoPanel"));
+        Assert.False(UIManager.instance.IsPanelActive("game_running"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(x, p.transform.position.x);
+        hongbaoPanel.self.JumpToNextPanel();
+        EngineHost.StepSeconds(0.3f);
+        Assert.False(UIManager.instance.IsPanelActive("hongbaoPanel"));
+        Assert.True(UIManager.instance.IsPanelActive("game_running"));
+        Assert.True(p.transform.position.x > x + 1);
+        Assert.Equal(1, TmpRecordMgr.Instance.rewardNum);
+    }
+
+    [Fact]
+    public void J24_hammer_holds_the_hero_until_RoleSelectPanel_OnHammer_arms_him()
+    {
+        PlayerControl p = Level();
+        World.Panel<RoleSelectPanel>("RoleSelectPanel");
+        Pick(eProp.hammer);
+        PlayPanel.self.OnRightPress(true);
+        float x = p.transform.position.x;
+        EngineHost.StepSeconds(0.3f);
+        Assert.Equal(x, p.transform.position.x);
+        UIManager.instance.GetPanel("RoleSelectPanel").GetComponent<RoleSelectPanel>().OnHammer();
+        EngineHost.StepSeconds(0.3f);
+        Assert.False(UIManager.instance.IsPanelActive("RoleSelectPanel"));
+        Assert.True(p.isUseHammer && p.GetComponent<Animator>().GetBool("UseHammer"));
+        Assert.True(p.transform.position.x > x + 1);
+    }
+
+    [Theory, InlineData(1, "Panel_DashengGift", 33), InlineData(2, "Panel_JijiaGift", 34)]
+    public void J24_boss_chest_offers_the_hero_gift_of_the_mission_unpaid_stays_open(int mission, string panel, int charge)
+    {
+        Level();
+        World.Panel<GiftXDPanel>("Panel_DashengGift");
+        World.Panel<GiftXEPanel>("Panel_JijiaGift");
+        TmpRecordMgr.Instance.CurrentMission = mission;
+        Pick(eProp.baoxiangBoss);
+        GiftXDPanel g = UIManager.instance.GetPanel(panel).GetComponent<GiftXDPanel>();
+        Assert.True(g.gameObject.activeSelf);
+        g.OnBuy();
+        Assert.Equal(new[] { charge }, MenuScene.Charges());
+        Assert.True(g.gameObject.activeSelf);
+        Assert.False(GameRecordUtil.IsRoleOpen(mission * 4));
+        g.OnClose();
+        Assert.False(g.gameObject.activeSelf);
+    }
 }
