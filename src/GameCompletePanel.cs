@@ -4,8 +4,8 @@ using UnityEngine;
 using LanbeRa;
 
 /// <summary>
-/// Level complete ("game_COMPLETE"): the run's results; once per run it saves the chests and best
-/// stars and opens the next mission, then runs the after-level popups one by one (ExecuteNext).
+/// Level complete ("game_COMPLETE"): the run's results; once per run it saves the chests and
+/// opens the next mission, then runs the after-level popups one by one (ExecuteNext).
 /// </summary>
 public class GameCompletePanel : MonoBehaviour
 {
@@ -38,7 +38,6 @@ public class GameCompletePanel : MonoBehaviour
         rec.isOverNext = true;
         int id = rec.CurrentMission;
         GameRecordUtil.SetInt("ChestNum", GameRecordUtil.GetInt("ChestNum") + stat.Chest);
-        GameRecordUtil.SetInt("MissionStar" + id, Mathf.Max(star, GameRecordUtil.GetInt("MissionStar" + id)));
         if (ConfigManager.Instance.GetLevelConfig(id + 1) != null)
             GameRecordUtil.SetMissionOpen(id + 1);
         popups.Clear();
