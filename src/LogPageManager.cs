@@ -3,20 +3,9 @@ using System.Collections.Generic;
 /// <summary>
 /// Keeps the ids of the open pages (LogPage); Flush sends one page log for each page still open.
 /// </summary>
-public class LogPageManager
+public class LogPageManager : LanbeRa.TSingleton<LogPageManager>
 {
-    private static LogPageManager _instance;
     private List<int> openPages = new List<int>();
-
-    public static LogPageManager Instance
-    {
-        get
-        {
-            if (_instance == null)
-                _instance = new LogPageManager();
-            return _instance;
-        }
-    }
 
     public void Add(int pageId)
     {
