@@ -52,6 +52,9 @@ public static class GameRecordUtil
     public static void BuyCurrency(UICurrencyType type, int count, bool showDialog, bool b)
     {
         ChargeID id = PackOf(type, count);
+        // The panel shows what the pack grants.
+        if (id == ChargeID.Diamond_200)
+            count = ChargeConstant.Diamond_200;
         if (!showDialog)
         {
             if (id != ChargeID.None)

@@ -20,12 +20,24 @@ public class MissionPanel : MonoBehaviour
                 LevelList[i].index = i + 1;
     }
 
+    // A level opened by the unlock pop-up loses its lock at once.
+    void Start()
+    {
+        if (UnlockPanel.self != null)
+            UnlockPanel.self.unlockEvent += UpdateLevels;
+    }
+
     void OnEnable()
+    {
+        UpdateLevels();
+        getPetShow();
+    }
+
+    void UpdateLevels()
     {
         foreach (MissionLevelItem item in LevelList)
             if (item != null)
                 item.UpdateUI();
-        getPetShow();
     }
 
     public void getPetShow()

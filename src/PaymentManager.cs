@@ -34,7 +34,7 @@ public class PaymentManager : TSingleton<PaymentManager>
                 AddCurrency(UICurrencyType.Diamond, ChargeConstant.Diamond_120);
                 return;
             case ChargeID.Diamond_200:
-                AddCurrency(UICurrencyType.Diamond, 200);
+                AddCurrency(UICurrencyType.Diamond, ChargeConstant.Diamond_200);
                 return;
             case ChargeID.LevelUnLock:
                 if (UnlockPanel.self != null)

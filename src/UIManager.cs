@@ -81,11 +81,14 @@ public class UIManager : MonoBehaviour
                 go.SetActive(false);
     }
 
-    // Back to the menu showing panel name; from a level (a hero exists) the menu scene is loaded.
+    // Back to the menu showing panel name, the hero screen with its top menu; from a level (a hero
+    // exists) the menu scene is loaded.
     public void Back2MainUI(string name, bool b)
     {
         HideAll();
         ShowPanel(name);
+        if (name == "Role_Panel")
+            ShowPanel("PublicMenuPanel");
         if (PlayerControl.self != null)
             Application.LoadLevel("opening");
     }

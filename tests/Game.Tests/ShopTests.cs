@@ -111,10 +111,14 @@ public class ShopTests
     }
 
     [Fact]
-    public void J15_UnlockPanel_shows_the_stars_and_unlocks_with_diamonds_or_unpaid_money()
+    public void J15_UnlockPanel_shows_the_stars_and_unlocks_with_diamonds_or_money_and_the_level_list_follows()
     {
         World.Boot();
         UnlockPanel u = Unlock();
+        MissionPanel m = Ui<MissionPanel>("Panel_MISSION_New");
+        m.LevelList = Enumerable.Range(0, 8).Select(i => EngineHost.Place<MissionLevelItem>()).ToArray();
+        Shown(m);
+        EngineHost.Step();
         GameDefine.lockPan = PayMethod.Diamond;
         GameDefine.LockCost = 30;
         GameRecordUtil.AddCurrency(UICurrencyType.Diamond, 30, UICurrencyType.None);
@@ -125,12 +129,17 @@ public class ShopTests
         Assert.True(GameRecordUtil.IsMissionOpen(3));
         Assert.Equal(0, GameRecordUtil.GetCurrency(UICurrencyType.Diamond));
         Assert.False(u.panel.activeSelf);
+        Assert.Equal("oLoLLLLL", string.Concat(m.LevelList.Select(l => l.lockObj.activeSelf ? 'L' : 'o')));
         GameDefine.lockPan = PayMethod.RMB;
         u.Show(4);
         u.Unlock();
         Assert.Equal(new[] { 5 }, Charges());
         Assert.False(GameRecordUtil.IsMissionOpen(4));
         Assert.True(u.panel.activeSelf);
+        World.PayAnswer(true);
+        u.Unlock();
+        Assert.True(GameRecordUtil.IsMissionOpen(4));
+        Assert.False(m.LevelList[3].lockObj.activeSelf || u.panel.activeSelf);
     }
 
     // Issue 9 (4): "unlock all" opens every level and refreshes every level button, the last one too.
@@ -167,9 +176,15 @@ public class ShopTests
         Assert.False(b.EffectObjDiam.activeSelf);
         b.OnClose();
         Assert.False(b.gameObject.activeSelf);
+        // Short of the 280 for every level, the larger pack: shown and granted alike.
         GameRecordUtil.AddCurrency(UICurrencyType.Diamond, 7, UICurrencyType.None);
+        Unlock().UnlockAll();
+        Assert.Equal("x200", b.buyCount.text);
+        World.PayAnswer(true);
+        b.ClickBuy();
+        Assert.Equal(207, GameRecordUtil.GetCurrency(UICurrencyType.Diamond));
         CurrencyBuyPanel c = Shown(Ui<CurrencyBuyPanel>("CurrencyBuyPanel", "center"));
-        Assert.Equal("x7", c.CurDiam.text);
+        Assert.Equal("x207", c.CurDiam.text);
         c.OnClose();
         Assert.False(c.gameObject.activeSelf);
     }

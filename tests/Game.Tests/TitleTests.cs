@@ -164,7 +164,8 @@ public class TitleTests
         World.Boot();
         GameRecordUtil.AddCurrency(UICurrencyType.Coin, 1234, UICurrencyType.None);
         GameRecordUtil.AddCurrency(UICurrencyType.Diamond, 56, UICurrencyType.None);
-        Blank("Role_Panel", "LogoMAIN", "Pet_Panel", "Panel_Lottery", "Panel_DashengGift");
+        Blank("Role_Panel", "LogoMAIN", "Panel_Lottery", "Panel_DashengGift");
+        World.Panel<Pet_Panel>("Pet_Panel");
         World.Panel<LoadingPanel>("Panel_LOADING");
         GameObject buy = World.Panel<CurrencyBuyPanel_2>("CurrencyBuyPanel_2");
         EngineHost.CreatePrefab("center").transform.parent = buy.transform;
@@ -186,7 +187,9 @@ public class TitleTests
         m.ClicktoPet();
         Assert.True(UIManager.instance.IsPanelActive("Pet_Panel"));
         Assert.False(UIManager.instance.IsPanelActive("Role_Panel") || m.gameObject.activeSelf);
-        UIManager.instance.ShowPanel("PublicMenuPanel");
+        Pet_Panel.self.OnClose();
+        Assert.True(UIManager.instance.IsPanelActive("Role_Panel") && m.gameObject.activeSelf);
+        Assert.False(UIManager.instance.IsPanelActive("Pet_Panel"));
         m.OnBack();
         Assert.False(m.gameObject.activeSelf);
         Assert.Equal("opening", EngineHost.LoadedLevels.Last());
