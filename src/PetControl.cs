@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The pet that follows the hero in a level. ChangePet brings out a pet's model (its "level"
-/// child for the level) beside the hero and makes it the saved current pet.
+/// child for the level) beside the hero; the saved current pet is chosen on the pet screen.
 /// </summary>
 public class PetControl : MonoBehaviour
 {
@@ -47,7 +47,6 @@ public class PetControl : MonoBehaviour
         }
         curPetId = id;
         curPetLevel = level;
-        Pet_Manager.SetCurPet(id);
     }
 
     public void DestroyCurrentPet()

@@ -306,6 +306,9 @@ public class pet_Item : MonoBehaviour {
 			return;
 		
 		reward=Pet_Manager.findRewardInfo(petIndex);
+		setReward();
+		PlayerPrefs.SetInt("isSearchStartd"+petIndex.ToString(), 1);
+		PlayerPrefs.SetString("isSearchTime"+petIndex.ToString(), DateTime.Now.ToString());
 		
 		
 	}

@@ -67,15 +67,21 @@ public class PetTests
         Assert.False(other.buttonHatch.activeSelf || other.buttonCall.activeSelf || other.levelLabel.gameObject.activeSelf);
     }
 
-    // Issue 9 (2): a collected treasure is granted once and the card goes back to searching.
+    // Issues 9 (2) and 14 (1): the search rolls a reward and counts down; skipped for 5 diamonds, the treasure is
+    // granted once and the card goes back to searching.
     [Fact]
-    public void Slip2_J17_treasure_search_reward_is_collected_only_once()
+    public void Slip2_J17_treasure_search_counts_down_and_its_reward_is_collected_only_once()
     {
         World.Boot();
         Pet_Manager.SetPetLevel(3, 1);
+        GameRecordUtil.AddCurrency(UICurrencyType.Diamond, 5, UICurrencyType.None);
         pet_Item card = Card(3);
         card.Search();
-        card.setReward();
+        Frames();
+        Assert.True(card.searchCD.gameObject.activeSelf && card.buttonsearchSpeed.activeSelf);
+        Assert.Matches("^(06:00:00|05:59:5.)$", card.searchCD.text);
+        Assert.False(card.getRewardButton.activeSelf || card.buttonSearch.activeSelf);
+        card.searchSpeed();
         Frames();
         Assert.Equal("获 得", card.searchLabel.text);
         Assert.True(card.getRewardButton.activeSelf);

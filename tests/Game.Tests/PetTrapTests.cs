@@ -60,16 +60,18 @@ public class PetTrapTests
     }
 
     [Fact]
-    public void J34_freeing_a_set_pet_makes_it_the_hero_pet_and_shows_the_pet_tip()
+    public void J34_freeing_a_set_pet_brings_it_out_for_the_run_keeps_the_chosen_pet_and_shows_the_pet_tip()
     {
         GameObject trap = Scene(2);
+        Pet_Manager.SetPetLevel(1, 1);
+        Pet_Manager.SetCurPet(1);
         EngineHost.Place<PetControl>();
         World.Panel<PopPetTips>("pet_tips");
         Enter(trap);
-        Assert.Equal(0, Pet_Manager.GetCurPet());
+        Assert.Equal(1, PetControl.instance.curPetId);
         EngineHost.StepSeconds(1f);
-        Assert.Equal(2, Pet_Manager.GetCurPet());
-        Assert.Equal(3, PetControl.instance.curPetLevel);
+        Assert.Equal((2, 3), (PetControl.instance.curPetId, PetControl.instance.curPetLevel));
+        Assert.Equal(1, Pet_Manager.GetCurPet());
         Assert.Equal(0, TmpRecordMgr.Instance.RescuePet);
         Assert.True(UIManager.instance.IsPanelActive("pet_tips"));
         EngineHost.StepSeconds(2.1f);
