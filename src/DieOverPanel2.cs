@@ -279,6 +279,7 @@ public class DieOverPanel2 : MonoBehaviour
         }
         else if (GameRecordUtil.CostCurrency(UICurrencyType.Diamond, GameDefine.DeadCost, UICurrencyType.DeadRelive))
         {
+            this.gameObject.SetActive(false);
             PlayerControl.self.Resurrect();
         }
         else

@@ -21,6 +21,8 @@ public class PlayPanel : MonoBehaviour
     public bool isCoinUp;
     bool completed;
     bool dieShown;
+    // The move button held: -1, 0 or 1.
+    float held;
 
     void Awake()
     {
@@ -32,8 +34,17 @@ public class PlayPanel : MonoBehaviour
         UpdateUI();
     }
 
+    // A hidden HUD hears no button released: it comes back with none held.
+    void OnDisable()
+    {
+        held = 0;
+    }
+
     void Update()
     {
+        // A slide drives the hero itself; after it the held button does again.
+        if (PlayerControl.self != null && PlayerControl.self.slideStopTime == 0)
+            PlayerControl.self.speed = held;
         UpdateBlood(false);
         // Nothing else opens the death panel: once per death.
         if (GameState.state != eGameState.dead)
@@ -77,9 +88,10 @@ public class PlayPanel : MonoBehaviour
         throwButton.SetActive(PlayerControl.self == null || !PlayerControl.self.flight.flightEnable);
     }
 
+    // The way back to the hero shows the HUD again.
     public void DisableUI()
     {
-        controls.SetActive(false);
+        UIManager.instance.HidePanel("game_running", false);
         if (PlayerControl.self != null)
             PlayerControl.self.speed = 0;
     }
@@ -113,13 +125,13 @@ public class PlayPanel : MonoBehaviour
 
     void Move(float dir, bool pressed)
     {
-        PlayerControl p = PlayerControl.self;
-        if (p == null)
-            return;
         if (pressed)
-            p.speed = dir;
-        else if (p.speed == dir)
-            p.speed = 0;
+            held = dir;
+        else if (held == dir)
+            held = 0;
+        PlayerControl p = PlayerControl.self;
+        if (p != null)
+            p.speed = held;
     }
 
     // Jumps on press; while flying, holding it lifts the hero.

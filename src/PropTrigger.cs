@@ -44,6 +44,7 @@ public class PropTrigger : MonoBehaviour
                 // The star effect shows only while fewer than 3 stars are recorded.
                 if (TSingleton<TmpRecordMgr>.Instance.Star < 3)
                     CameraControl.self.Star.SetActive(true);
+                TSingleton<TmpRecordMgr>.Instance.Star++;
                 break;
 		    case eProp.nut:
                 TSingleton<TmpRecordMgr>.Instance.playerStat.NutCount++; 

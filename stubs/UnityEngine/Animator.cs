@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animator (Mecanim). There is no controller: parameters are kept by hash, Play/CrossFade set
 // the current state of a layer at once (no transitions) and its time advances (each state lasts 1 s). Nothing is
-// posed, so the root follows the transform; animation events are not fired (the host calls them).
+// posed, so the root follows the transform; animation events are not fired (the host calls them). On an inactive
+// object it answers an empty state, as the engine resets an Animator when its object is deactivated.
 using System;
 using System.Collections.Generic;
 
@@ -81,7 +82,7 @@ namespace UnityEngine
             Play(stateNameHash, layer, normalizedTime);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            layers.TryGetValue(layerIndex, out State s)
+            gameObject.activeInHierarchy && layers.TryGetValue(layerIndex, out State s)
                 ? new AnimatorStateInfo { nameHash = s.full, shortHash = s.shortH, normalizedTime = s.time, length = 1f }
                 : new AnimatorStateInfo { length = 1f };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();

@@ -8,7 +8,7 @@ public class BossTests
     // A boss level as the game builds it: HUD and boss panels, the hero spawned by CameraControl, the summon points
     // under "MonsterManager", the win camera "Game Complete/Position", and a boss of type T placed inactive (as saved
     // in the scene) with its model; setup sets the inspector values before it wakes.
-    static T Level<T>(Action<T> setup = null) where T : BossBase
+    internal static T Level<T>(Action<T> setup = null) where T : BossBase
     {
         World.HeroLevel();
         World.Panel<BossPanel>("boss_UI");

@@ -94,24 +94,21 @@ public class GuideTests
     [Fact]
     public void J36_boss_cut_in_locks_on_the_boss_then_glides_back_and_opens_the_HUD()
     {
-        World.Boot();
-        CameraControl c = Level();
-        World.Panel<PlayPanel>("game_running");
+        BossBase boss = BossTests.Level<BossBase>();
+        CameraControl c = CameraControl.self;
         c.xDamping = 5; c.maxMoveDistance = 20;
-        GameObject boss = new GameObject("boss");
-        boss.transform.position = new Vector3(30, 0, 0);
-        c.backToPlayer = false;
-        c.ChangeTarget(boss);
+        boss.SendMessage("enter", 5f);
         EngineHost.Step();
-        Assert.Equal(30f, c.transform.position.x);
+        Assert.Equal(10f, c.transform.position.x);
+        Assert.False(UIManager.instance.IsPanelActive("game_running"));
         c.ChangeTarget(PlayerControl.self.gameObject);
         c.backToPlayer = true;
         EngineHost.Step();
-        Assert.InRange(c.transform.position.x, 29f, 29.9f);
+        Assert.InRange(c.transform.position.x, 9f, 9.9f);
         Assert.False(UIManager.instance.IsPanelActive("game_running"));
         EngineHost.StepSeconds(2f);
         Assert.Equal(0f, c.transform.position.x, 3);
         Assert.False(c.backToPlayer);
-        Assert.True(UIManager.instance.IsPanelActive("game_running"));
+        Assert.True(UIManager.instance.IsPanelActive("game_running") && PlayPanel.self.controls.activeSelf);
     }
 }

@@ -23,7 +23,7 @@ public partial class HeroTests
             EngineHost.Wire(pc);
             pc.flight.fligtObject = new GameObject("wings");
             pc.flight.fligtObject.transform.parent = h.transform;
-            pc.force = 10; pc.jumpForce = 30; pc.gravity = -60;
+            pc.force = 10; pc.jumpForce = 30; pc.gravity = -60; pc.slideForce = 20;
             pc.throwPrefab = nut; pc.throwDirection = Vector3.right; pc.throwForce = 20;
             EngineHost.RegisterPrefab("prefab/chr/" + n, h);
         }
@@ -105,7 +105,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J20_hero_runs_jumps_and_double_jumps()
+    public void J20_hero_runs_slides_stops_after_the_slide_and_double_jumps()
     {
         PlayerControl p = Level();
         float x = p.transform.position.x;
@@ -114,6 +114,14 @@ public partial class HeroTests
         PlayPanel.self.OnRightPress(false);
         Assert.InRange(p.transform.position.x - x, 4.5f, 5.5f);
         Assert.Equal(1, p.Direction);
+        x = p.transform.position.x;
+        Spot<SlideTrigger>("slope").SendMessage("OnTriggerStay", p.collider);
+        EngineHost.StepSeconds(0.5f);
+        Assert.True(p.transform.position.x > x + 3);
+        EngineHost.StepSeconds(0.6f);
+        x = p.transform.position.x;
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal(x, p.transform.position.x, 2);
         float y = p.transform.position.y, top = y;
         PlayPanel.self.OnJumpPress(true);
         EngineHost.StepSeconds(0.05f);
@@ -216,6 +224,15 @@ public partial class HeroTests
         Assert.Equal(6, p.RealHP);
         Assert.Equal(eGameState.init, GameState.state);
         Assert.Equal(1, TmpRecordMgr.Instance.ReliveCount);
+        // Once more, with no coins: the continue is free and leaves the panel too.
+        p.OnInitOver();
+        EngineHost.Step();
+        Enter(pit);
+        EngineHost.StepSeconds(60.2f, 0.1f);
+        Assert.True(over.gameObject.activeSelf);
+        over.OnContinue();
+        Assert.False(over.gameObject.activeSelf);
+        Assert.Equal(cp.transform.position, p.transform.position);
         Assert.Empty(EngineHost.LogErrors);
     }
 

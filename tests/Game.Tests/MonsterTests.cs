@@ -4,7 +4,7 @@ using Xunit;
 public class MonsterTests
 {
     // A level as the game builds it: HUD prefab, hero prefab of the saved role spawned by CameraControl, and a
-    // Monster placed inactive (as saved in the scene) with its model, triggers and walk state.
+    // Monster placed inactive (as saved in the scene) with its animated model, triggers and walk state.
     static Monster Level(out PlayerControl hero)
     {
         hero = World.HeroLevel();
@@ -12,8 +12,10 @@ public class MonsterTests
         GameObject go = new GameObject("monster01", typeof(Rigidbody), typeof(AudioSource));
         go.SetActive(false);
         go.transform.position = new Vector3(20, 0, 0);
-        new GameObject("model", typeof(Animator)).transform.parent = go.transform;
+        GameObject model = new GameObject("model", typeof(Animator));
+        model.transform.parent = go.transform;
         Monster m = go.AddComponent<Monster>();
+        m.monster = model;
         EngineHost.Wire(m);
         m.force = 300;
         go.SetActive(true);
@@ -50,7 +52,7 @@ public class MonsterTests
         Assert.Equal((10, 1, 1, combo + 1), (s.Score, s.Enemy, s.Soul, hero.comboCount));
         Assert.False(m.trigger.enabled);
         Assert.False(m.monster.activeSelf);
-        Assert.NotNull(GameObject.Find("bigCoin(Clone)"));
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "bigCoin(Clone)");
         Assert.Empty(EngineHost.LogErrors);
     }
 

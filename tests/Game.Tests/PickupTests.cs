@@ -60,16 +60,15 @@ public partial class HeroTests
         s.fruit.banana = EngineHost.CreatePrefab("b"); s.fruit.watermelon = EngineHost.CreatePrefab("w");
         GameObject star = CameraControl.self.Star;
         star.SetActive(false);
-        TmpRecordMgr.Instance.Star = 3;
-        foreach (eProp t in new[] { eProp.apple, eProp.orange, eProp.banana, eProp.watermelon, eProp.watermelon, eProp.Chest, eProp.Honey, eProp.star })
+        foreach (eProp t in new[] { eProp.apple, eProp.orange, eProp.banana, eProp.watermelon, eProp.watermelon, eProp.Chest, eProp.Honey, eProp.star, eProp.star, eProp.star })
             Pick(t);
         PlayerStat st = TmpRecordMgr.Instance.playerStat;
-        Assert.Equal(new[] { 1, 1, 1, 2, 1, 1 }, new[] { st.Apple, st.Orange, st.Banana, st.WaterMelon, st.Chest, TmpRecordMgr.Instance.Honey });
+        Assert.Equal(new[] { 1, 1, 1, 2, 1, 1, 3 }, new[] { st.Apple, st.Orange, st.Banana, st.WaterMelon, st.Chest, TmpRecordMgr.Instance.Honey, TmpRecordMgr.Instance.Star });
         Assert.Equal(5, s.transform.childCount);
-        Assert.False(star.activeSelf);
-        TmpRecordMgr.Instance.Star = 2;
-        Pick(eProp.star);
         Assert.True(star.activeSelf);
+        star.SetActive(false);
+        Pick(eProp.star);
+        Assert.False(star.activeSelf);
         EngineHost.StepSeconds(0.6f);
         Assert.Equal(0, s.transform.childCount);
     }
