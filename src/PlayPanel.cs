@@ -23,6 +23,7 @@ public class PlayPanel : MonoBehaviour
     bool dieShown;
     // The move button held: -1, 0 or 1.
     float held;
+    bool sliding;
 
     void Awake()
     {
@@ -42,9 +43,14 @@ public class PlayPanel : MonoBehaviour
 
     void Update()
     {
-        // A slide drives the hero itself; after it the held button does again.
-        if (PlayerControl.self != null && PlayerControl.self.slideStopTime == 0)
-            PlayerControl.self.speed = held;
+        // A slide drives the hero itself; on the frame it ends the held button does again.
+        PlayerControl p = PlayerControl.self;
+        if (p != null)
+        {
+            if (sliding && p.slideStopTime == 0)
+                p.speed = held;
+            sliding = p.slideStopTime != 0;
+        }
         UpdateBlood(false);
         // Nothing else opens the death panel: once per death.
         if (GameState.state != eGameState.dead)

@@ -46,12 +46,18 @@ public class GuideTests
     [Fact]
     public void J35_DemoPanel_buttons_close_the_waiting_guide()
     {
-        World.Boot();
-        Level();
+        PlayerControl p = HeroTests.Level();
         GuideControl g = EngineHost.Place<GuideControl>();
         g.steps = new[] { new GameObject("move"), new GameObject("attack"), new GameObject("bossAttack"), new GameObject("bossMove") };
         foreach (GameObject s in g.steps) s.SetActive(false);
         DemoPanel d = EngineHost.Place<DemoPanel>();
+        // The move step's right button runs the hero with no HUD button held.
+        GuideControl.Enter(GuideControl.GuideType.move);
+        float x = p.transform.position.x;
+        d.onRight();
+        Assert.False(g.steps[0].activeSelf);
+        EngineHost.StepSeconds(0.5f);
+        Assert.True(p.transform.position.x > x + 4);
         GuideControl.Enter(GuideControl.GuideType.BossAttack);
         Assert.True(g.steps[2].activeSelf);
         Assert.Equal(0f, Time.timeScale);

@@ -8,7 +8,7 @@ public partial class HeroTests
     // A level as its scene holds it: hero prefabs of roles 1 and 4, HUD and death panels, pet, score
     // feedback, cameras, a "Player" spot on the ground; CameraControl.Awake spawns the hero, then the
     // "Init" animation event (OnInitOver) starts the run.
-    static PlayerControl Level()
+    internal static PlayerControl Level()
     {
         World.Boot();
         GameObject nut = EngineHost.CreatePrefab("nut", typeof(Rigidbody));
