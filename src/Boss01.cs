@@ -136,7 +136,7 @@ public class Boss01 : BossBase {
 		////////////////////
 		summonTime -= Time.deltaTime;
 		// The first summon fires on the first update because summonTime starts at 0.
-		if(summonTime<0)
+		if(doSummon && summonTime<0)
 		{
 			summonTime = summonInterval;
 			HandleSummon();
@@ -189,17 +189,12 @@ public class Boss01 : BossBase {
 				float dis = (con.point - tr.position).magnitude;
 				if( dis > dis_limit)
 				{
-					if(con.point.x > tr.position.x)
+					// Only a boss walking into the wall turns; OnTurn flips the direction away
+					// from it, so further contacts leave it facing away.
+					if((con.point.x - tr.position.x) * direction > 0)
 					{
-						// Direction is set away from the wall and then OnTurn flips it, so the
-						// boss ends up facing the wall side after this call.
-						direction = -1;
+						OnTurn();
 					}
-					else if(con.point.x < tr.position.x)
-					{
-						direction = 1;
-					}
-					OnTurn();
 				}
 			}
 		}

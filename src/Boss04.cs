@@ -87,7 +87,7 @@ public class Boss04 : BossBase {
 		
 		////////////////////
 		summonTime -= Time.deltaTime;
-		if(summonTime<0)
+		if(doSummon && summonTime<0)
 		{
 			summonTime = summonInterval;
 			HandleSummon();
@@ -129,15 +129,12 @@ public class Boss04 : BossBase {
 				float dis = (con.point - tr.position).magnitude;
 				if( dis > dis_limit)
 				{
-					if(con.point.x > tr.position.x)
+					// Only a boss walking into the wall turns; OnTurn flips the direction away
+					// from it, so further contacts leave it facing away.
+					if((con.point.x - tr.position.x) * direction > 0)
 					{
-						direction = -1;
+						OnTurn();
 					}
-					else if(con.point.x < tr.position.x)
-					{
-						direction = 1;
-					}
-					OnTurn();
 				}
 			}
 		}

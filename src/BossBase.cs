@@ -207,7 +207,8 @@ public class BossBase : MonoBehaviour
             if((asi.IsTag("Dead") && asi.normalizedTime > 0.8f) || deadFadeTime < 0)
             {
                 
-                if (!LanbeRa.TSingleton<TmpRecordMgr>.Instance.isBoos)
+                // The completion runs once: it hides the monster, which is still shown before it.
+                if (!LanbeRa.TSingleton<TmpRecordMgr>.Instance.isBoos && monster.activeSelf)
                 {
                     monster.SetActive(false);
                     if (null != effect)
@@ -233,8 +234,7 @@ public class BossBase : MonoBehaviour
                 
             }
 
-            // The completion block above can run on every frame until this destroy, once
-            // deadFadeTime goes below zero.
+            // The boss is removed once deadFadeTime goes below zero.
             if(deadFadeTime < 0)
             {
                 GameObject.Destroy(gameObject);
@@ -348,6 +348,11 @@ public class BossBase : MonoBehaviour
     /// </summary>
     protected virtual void BeHurt(bool needBack)
     {
+        // After the lethal hit the boss takes no more damage while Dead waits for the knockback.
+        if (att.hp <= 0)
+        {
+            return;
+        }
         --att.hp;
         BossPanel.self.UpdateHP(att.hp);
 

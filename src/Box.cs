@@ -29,12 +29,12 @@ public class Box : MonoBehaviour {
 	private TweenPosition tweenPosition;	//tween 掉落位置
     
 	/// <summary>
-	/// Only a box that has already been flagged as falling fast explodes on contact. Resting boxes
-	/// ignore collisions here.
+	/// Only a box that has already been flagged as falling fast explodes on contact, once. Resting
+	/// boxes ignore collisions here.
 	/// </summary>
 	void OnCollisionEnter( Collision col )
 	{
-		if (isFall) 
+		if (isFall && !isTriggered) 
 		{
 			OnTrigger(0,TriggerType.explode);
 		}
@@ -338,8 +338,7 @@ public class Box : MonoBehaviour {
         rp.resetAction += ResetState;
     }
 	/// <summary>
-	/// Restores visibility and isTriggered, but not isFall or the tween, so a box flagged as
-	/// falling will still explode on contact after reset.
+	/// Restores visibility, isTriggered and isFall, but not the tween.
 	/// </summary>
 	public void ResetState()
 	{
@@ -347,6 +346,7 @@ public class Box : MonoBehaviour {
 		renderer.enabled = true;
 		gameObject.SetActive (true);
 		isTriggered = false;
+		isFall = false;
 		hideObject.SetActive (true);
 	}
     #endregion

@@ -89,6 +89,7 @@ public class CoinControl : MonoBehaviour
     {
         transform.position = startPosition;
         gameObject.SetActive(true);
+        isMaget = false;
     }
 
     void OnMagnet()

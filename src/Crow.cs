@@ -67,9 +67,8 @@ public class Crow : MonoBehaviour {
     {
         yield return new WaitForSeconds(waittime);
 
-        // && binds before ||, so a hidden body always triggers the fly-out, whatever the flag
-        // says.
-        if (!body.activeSelf || !animation.isPlaying && isFlyin && flag)
+        // A FlyIn during the wait clears flag and cancels the fly-out.
+        if (flag && (!body.activeSelf || !animation.isPlaying && isFlyin))
         {
             body.SetActive(true);
             GameTools.PlayEff(audio, outSound);

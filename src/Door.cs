@@ -4,12 +4,12 @@ public class Door : MonoBehaviour
 {
 
     /// <summary>
-    /// Hurts whatever is inside every physics step, subject to the same invincibility check as
-    /// DeadTrigger.
+    /// Hurts the player while inside, every physics step, subject to the same invincibility check
+    /// as DeadTrigger.
     /// </summary>
-    void OnTriggerStay()
+    void OnTriggerStay(Collider other)
     {
-        if (PlayerControl.self.invincibleStopTime < 0)
+        if (other.gameObject == PlayerControl.self.gameObject && PlayerControl.self.invincibleStopTime < 0)
             PlayerControl.self.OnHurt(0);
     }
 

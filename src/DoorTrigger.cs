@@ -69,10 +69,10 @@ public class DoorTrigger : MonoBehaviour
             }
         }
 
-				// triggered is cleared every time holdTime runs out, which also applies in once
-				// mode. There, however, the door no longer returns toward start.
+				// triggered is cleared every time holdTime runs out, except in once mode, where
+				// the door stays latched open.
 				holdTime -= Time.deltaTime;
-				if(holdTime < 0){
+				if(holdTime < 0 && !once){
 						triggered = false;
 				}
     }

@@ -49,6 +49,8 @@ public class FallenStone : MonoBehaviour
 	}
 
 	public void ResetState(){
+		// A pending activation delay is cancelled, so the stone waits for the next trigger.
+		StopAllCoroutines();
 		transform.position = start.position;
 		isActive = false;
 	}

@@ -514,6 +514,8 @@ public class Monster : MonoBehaviour
     {
         transform.position = startPosition;
         gameObject.SetActive(true);
+        monster.SetActive(true);
+        hp = maxHP;
 
         animator.SetBool(deadHash, false);
         animator.Play(walkHash);

@@ -386,15 +386,17 @@ public class PlayerControl : MonoBehaviour
     {
         stateInfo = animator.GetCurrentAnimatorStateInfo(0);
         isInTransition = animator.IsInTransition(0);
+        // The throw and hammer states live on the throw layer (1).
+        AnimatorStateInfo throwInfo = animator.GetCurrentAnimatorStateInfo(1);
 
         if (isInThrow)
         {
-            // The throw ends when the animator leaves the throw state or passes 80% of it, and
-            // only once no transition is running, so the gun is not hidden halfway through a
+            // The throw ends when the throw layer leaves the throw state or passes 80% of it, and
+            // only once no transition is running there, so the gun is not hidden halfway through a
             // blend.
-            if (stateInfo.nameHash != throwNameHash || stateInfo.normalizedTime > 0.8f)
+            if (throwInfo.nameHash != throwNameHash || throwInfo.normalizedTime > 0.8f)
             {
-                if (!isInTransition)
+                if (!animator.IsInTransition(1))
                 {
                     setGunVisible(false);
                     isInThrow = false;
@@ -405,7 +407,7 @@ public class PlayerControl : MonoBehaviour
         }
 
         //do nothing,do not update y
-        if (stateInfo.nameHash == throwNameHash || stateInfo.nameHash == hammerNameHash)
+        if (throwInfo.nameHash == throwNameHash || throwInfo.nameHash == hammerNameHash)
         {
             rigidbody.velocity = new Vector3(0, -9.8f, 0);
             return;
@@ -822,7 +824,7 @@ public class PlayerControl : MonoBehaviour
             }
             attackEmitter.Emit();
         }
-        else if (audio.isPlaying && audio.clip == manAttackSound)
+        else if (audio.isPlaying && audio.clip == bearAttackSound)
         {
             audio.Stop();
             audio.clip = null;
@@ -1288,7 +1290,8 @@ public class PlayerControl : MonoBehaviour
     public void HandleThrow()
     {
         hammerCD = hammerInterval;
-        if (!isUseHammer)
+        // Endless ammo throws with no nuts left: none is spent or recorded then.
+        if (!isUseHammer && TSingleton<TmpRecordMgr>.Instance.playerStat.NutCount > 0)
         {
             TSingleton<TmpRecordMgr>.Instance.playerStat.NutCount -= 1;
             TSingleton<TmpRecordMgr>.Instance.AddCostItem(7, 1); //道具id是 7

@@ -47,6 +47,10 @@ public class TutorialTrigger : MonoBehaviour
         {
             GameObject obj = (GameObject)tutorialArray[i];
             tutorialArray.RemoveAt(i);
+            // A hint on screen that paused the game gives the time back before it goes.
+            TutorialItem item = obj ? obj.GetComponent<TutorialItem>() : null;
+            if (item && item.doPause && obj.activeSelf)
+                item.Close();
             Destroy(obj);
         }
     }

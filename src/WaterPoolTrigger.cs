@@ -23,11 +23,13 @@ public class WaterPoolTrigger : MonoBehaviour
 	}
 
     /// <summary>
-    /// Snaps the tween target back to from and stops it, so the next trigger plays from the start.
+    /// Rewinds the tween, snaps its target back to from and stops it, so the next trigger plays
+    /// from the start.
     /// </summary>
     void ResetState()
     {
         isActive = false;
+        tweenPosition.ResetToBeginning();
         tweenPosition.enabled = false;
         tweenPosition.transform.localPosition = tweenPosition.from;
     }

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Animator (Mecanim). There is no controller: parameters are kept by hash, Play/CrossFade set
-// the current state of a layer at once (no transitions) and its time advances (each state lasts 1 s). Nothing is
-// posed, so the root follows the transform; animation events are not fired (the host calls them). On an inactive
-// object it answers an empty state, as the engine resets an Animator when its object is deactivated.
+// the current state of a layer at once (no transitions) and its time advances (each state lasts 1 s); the host gives
+// a state the tag its controller would (EngineHost.SetStateTag). Nothing is posed, so the root follows the transform;
+// animation events are not fired (the host calls them). On an inactive object it answers an empty state, as the
+// engine resets an Animator when its object is deactivated.
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +20,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        [Serializable] class State { public int full, shortH; public float time; }
+        [Serializable] class State { public int full, shortH, tag; public float time; }
 
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
         static uint[] crc;
@@ -83,10 +84,11 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             gameObject.activeInHierarchy && layers.TryGetValue(layerIndex, out State s)
-                ? new AnimatorStateInfo { nameHash = s.full, shortHash = s.shortH, normalizedTime = s.time, length = 1f }
+                ? new AnimatorStateInfo { nameHash = s.full, shortHash = s.shortH, tagHash = s.tag, normalizedTime = s.time, length = 1f }
                 : new AnimatorStateInfo { length = 1f };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
         public bool IsInTransition(int layerIndex) => false;
+        internal void SetTag(int layer, string tag) { if (layers.TryGetValue(layer, out State s)) s.tag = StringToHash(tag); }
 
         public Vector3 rootPosition { get => transform.position; set => transform.position = value; }
         public Quaternion rootRotation { get => transform.rotation; set => transform.rotation = value; }

@@ -134,5 +134,7 @@ namespace UnityEngine
             Input.mouseHeld[0] = down;
         }
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+        // The tag the controller gives the state a layer is in now.
+        public static void SetStateTag(Animator a, string tag, int layer = 0) { a.SetTag(layer, tag); }
     }
 }

@@ -216,7 +216,48 @@ public class BossTests
         Assert.Equal(-20f, ball.rigidbody.velocity.x);
         ball.SendMessage("OnTriggerEnter", hero.collider);
         Assert.Equal(4, hero.RealHP);
+        Assert.False(GameObject.Find("model").GetComponent<Animator>().GetBool("doSummon"));
         Assert.Empty(EngineHost.LogErrors);
+    }
+
+    // The physics engine telling a boss walking right that it ran into a wall 2 units ahead, at the given heights.
+    static void HitWall(BossBase boss, params float[] heights)
+    {
+        GameObject wall = new GameObject("wall", typeof(BoxCollider)) { tag = "Wall" };
+        ContactPoint[] at = Array.ConvertAll(heights, y => new ContactPoint(boss.transform.position + new Vector3(2, y, 0), Vector3.left));
+        boss.gameObject.SendMessage("OnCollisionEnter", new Collision(wall.collider, at));
+    }
+
+    [Fact]
+    public void Bosses_turn_away_from_a_wall_they_walk_into_however_many_contacts()
+    {
+        Boss01 one = Level<Boss01>();
+        HitWall(one, 0);
+        Assert.Equal(-1, one.direction);
+        Boss04 four = Level<Boss04>();
+        HitWall(four, 0, 1);
+        Assert.Equal(-1, four.direction);
+    }
+
+    [Fact]
+    public void Boss_death_runs_once_after_a_stomp_in_the_knockback_and_a_long_dead_animation()
+    {
+        BossBase boss = Level<BossBase>(b => { (b.att.maxHP, b.backTime, b.drop.coinCnt) = (1, 1, 3); b.drop.coinPrefab = EngineHost.CreatePrefab("coin", typeof(Rigidbody)); });
+        PlayerControl.self.OnInitOver();
+        EngineHost.Step();
+        GameObject hitBox = new GameObject("hitBox");
+        hitBox.AddComponent<BossTrigger>().boss = boss.gameObject;
+        hitBox.SendMessage("OnHit");
+        hitBox.SendMessage("OnStepHit");
+        Assert.Equal("x0", BossPanel.self.hpLabel.text);
+        EngineHost.StepSeconds(0.6f);
+        Animator a = boss.GetComponentInChildren<Animator>();
+        a.Play("Dead");
+        EngineHost.SetStateTag(a, "Dead");
+        EngineHost.StepSeconds(6);
+        Assert.Equal(1, TmpRecordMgr.Instance.playerStat.Enemy);
+        EngineHost.StepSeconds(14);
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<Rigidbody>().Count(r => r.name == "coin(Clone)"));
     }
 
     [Fact]

@@ -173,9 +173,18 @@ public partial class HeroTests
         TmpRecordMgr.Instance.playerStat.NutCount = 1;
         PlayPanel.self.OnThrow();
         Assert.True(p.isInThrowAnim());
+        // The controller plays the throw on its throw layer; the hero holds still while it runs.
+        p.GetComponent<Animator>().Play("throw.throw", 1);
+        PlayPanel.self.OnRightPress(true);
+        float x = p.transform.position.x;
+        EngineHost.StepSeconds(0.5f);
+        Assert.True(p.isInThrowAnim());
+        Assert.Equal(x, p.transform.position.x);
         p.HandleThrow();
         Assert.Equal("x0", PlayPanel.self.nutLabel.text);
         Assert.Equal(new Vector3(20, 0, 0), GameObject.Find("nut(Clone)").rigidbody.velocity);
+        EngineHost.StepSeconds(0.4f);
+        Assert.False(p.isInThrowAnim());
         Assert.Empty(EngineHost.LogErrors);
     }
 

@@ -52,20 +52,34 @@ public class LevelTests
         (lift.end.position, lift.speed) = (new Vector3(0, 10, 0), 1);
         ResurrectPoint rp = EngineHost.Place<ResurrectPoint>(new GameObject("rp", typeof(BoxCollider)));
         rp.transform.position = new Vector3(5, 0, 0);
-        rp.resetObjects = new[] { crate, lift.gameObject };
+        WaterPoolTrigger pool = EngineHost.Place<WaterPoolTrigger>(new GameObject("pool", typeof(BoxCollider)));
+        (pool.tweenPosition.to, pool.tweenPosition.enabled) = (new Vector3(0, -5, 0), false);
+        rp.resetObjects = new[] { crate, lift.gameObject, pool.gameObject };
         rp.gameObject.SendMessage("OnTriggerEnter", hero.collider);
         Assert.Same(rp, ResurrectPoint.current);
         crate.SendMessage("OnHead", Vector3.zero);
         lift.gameObject.SendMessage("OnTriggerEnter", hero.collider);
+        pool.gameObject.SendMessage("OnTriggerEnter", hero.collider);
         EngineHost.StepSeconds(1.1f);
         Assert.False(crate.activeSelf);
         Assert.Equal(new Vector3(0, 10, 0), lift.target.position);
+        // A hint that pauses the game is on screen when the hero dies.
+        TutorialTrigger tip = EngineHost.Place<TutorialTrigger>(new GameObject("tip", typeof(BoxCollider)));
+        tip.tutorialPrefab = EngineHost.CreatePrefab("hint", typeof(TutorialItem));
+        tip.tutorialPrefab.GetComponent<TutorialItem>().doPause = true;
+        tip.gameObject.SendMessage("OnTriggerEnter", hero.collider);
+        Assert.Equal(0f, Time.timeScale);
         hero.DirectDead();
         hero.Resurrect();
         Assert.Equal((eGameState.init, 6, 1), (GameState.state, hero.RealHP, TmpRecordMgr.Instance.ReliveCount));
         Assert.Equal(rp.transform.position, hero.transform.position);
         Assert.True(crate.activeSelf && box.collider.enabled && box.renderer.enabled);
         Assert.Equal(Vector3.zero, lift.target.position);
+        Assert.Equal(1f, Time.timeScale);
+        // The pool plays again from its start.
+        pool.gameObject.SendMessage("OnTriggerEnter", hero.collider);
+        EngineHost.Step();
+        Assert.True(pool.tweenPosition.transform.localPosition.y > -1);
     }
 
     [Fact]
@@ -81,6 +95,13 @@ public class LevelTests
             b.type = type;
             return b;
         }
+        Box falling = Make(BoxType.explodableBox, -10);
+        (falling.rigidbody.isKinematic, falling.rigidbody.velocity) = (false, new Vector3(0, -30, 0));
+        EngineHost.Step();
+        // It lands and bounces: the second contact comes during its countdown.
+        for (int i = 0; i < 2; i++) falling.gameObject.SendMessage("OnCollisionEnter", new Collision());
+        Assert.Equal(10, TmpRecordMgr.Instance.playerStat.Score);
+        TmpRecordMgr.Instance.playerStat.Score = 0;
         Box bomb = Make(BoxType.explodableBox, 10);
         (bomb.explodeRadius, bomb.explodeLayer) = (5, -1);
         AnimateTexture digit = new GameObject("digit", typeof(MeshRenderer)).AddComponent<AnimateTexture>();
@@ -114,6 +135,12 @@ public class LevelTests
         Assert.Equal(new Vector3(0, 5, 0), plate.door.position);
         EngineHost.StepSeconds(1);
         Assert.Equal(Vector3.zero, plate.door.position);
+        // Once: a short press latches the door open.
+        plate.once = true;
+        plate.gameObject.SendMessage("OnTriggerEnter", h);
+        for (int i = 0; i < 5; i++) { plate.gameObject.SendMessage("OnTriggerStay", h); EngineHost.Step(); }
+        EngineHost.StepSeconds(1);
+        Assert.Equal(new Vector3(0, 5, 0), plate.door.position);
 
         GameObject ground = new GameObject("ground", typeof(BoxCollider));
         (ground.transform.position, ground.transform.localScale) = (new Vector3(50, 0, 0), new Vector3(100, 1, 1));
@@ -137,9 +164,15 @@ public class LevelTests
         Assert.False(room.gameObject.activeSelf);
         EngineHost.Place<WaterSurface>().gameObject.SendMessage("OnTriggerEnter", h);
         Assert.True(hero.isBounce);
+        Door door = EngineHost.Place<Door>();
+        door.gameObject.SendMessage("OnTriggerStay", new GameObject("rock", typeof(SphereCollider)).collider);
+        Assert.Equal(6, hero.RealHP);
         DeadTrigger spikes = EngineHost.Place<DeadTrigger>();
         spikes.OnTriggerEnter(h);
         Assert.Equal(4, hero.RealHP);
+        EngineHost.StepSeconds(5);
+        door.gameObject.SendMessage("OnTriggerStay", h);
+        Assert.Equal(2, hero.RealHP);
         spikes.directDead = true;
         spikes.OnTriggerEnter(h);
         Assert.Equal(eGameState.dead, GameState.state);

@@ -53,6 +53,12 @@ public class MonsterTests
         Assert.False(m.trigger.enabled);
         Assert.False(m.monster.activeSelf);
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "bigCoin(Clone)");
+        // Reset after death: shown again with full hit points, so one stomp does not kill it.
+        m.ResetState();
+        Assert.True(m.monster.activeSelf);
+        EngineHost.StepSeconds(5.1f);
+        trig.SendMessage("OnStepHit");
+        Assert.True(m.trigger.enabled);
         Assert.Empty(EngineHost.LogErrors);
     }
 
