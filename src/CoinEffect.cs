@@ -46,9 +46,9 @@ public class CoinEffect : MonoBehaviour
     public void Init()
     {
         Vector3 playerScreenPos = Camera.main.WorldToScreenPoint(PlayerControl.self.transform.position);
-        Vector3 worldPos = UICamera.currentCamera.ScreenToViewportPoint(playerScreenPos);
-
-        transform.localPosition = worldPos;
+        Vector3 worldPos = UICamera.currentCamera.ScreenToWorldPoint(playerScreenPos);
+        worldPos.z = 0;
+        transform.position = worldPos;
 
         MoveToFixedPosition();
     }

@@ -222,14 +222,13 @@ public class OpeningScene : MonoBehaviour {
             if (www.error == null && www.text != null)
             {
                 string str1 = www.text;
-                // Skips the first two characters of the reply and parses the rest as a tick count.
-                // A parse error throws, so the panel is not shown.
+                // Skips the first two characters of the reply and parses the rest as milliseconds
+                // since 1970. A parse error throws, so the panel is not shown.
                 string time = str1.Substring(2);
                 System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
                 long lTime = long.Parse(time);
-                // TimeSpan(long) treats the number as 100-nanosecond ticks added to the local
-                // epoch.
-                System.TimeSpan toNow = new System.TimeSpan(lTime);
+                // The milliseconds are added to the local epoch.
+                System.TimeSpan toNow = System.TimeSpan.FromMilliseconds(lTime);
                 System.DateTime timeNow = dtStart.Add(toNow);
                 if (isCanLogin(timeNow))
                 {

@@ -1031,6 +1031,10 @@ public class RoleRelatePanel : MonoBehaviour
 	{
 		for (int i = 0; i < this.animators.Length; i++)
 		{
+			if (this.animators[i] == null)
+			{
+				continue;
+			}
 			AnimatorStateInfo currentAnimatorStateInfo = this.animators[i].GetCurrentAnimatorStateInfo(0);
 			if (currentAnimatorStateInfo.IsName("comeIn"))
 			{

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application: platform, folders, reachability (none here), level loads told to the host.
+// Stand-in for UnityEngine.Application: platform, folders, reachability (set by the host), level loads told to the host.
 using System;
 using System.IO;
 
@@ -15,7 +15,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return AppContext.BaseDirectory + "StreamingAssets"; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.PersistentDataPath); return EngineHost.PersistentDataPath; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+        public static NetworkReachability internetReachability { get { return EngineHost.Reachability; } }
         public static string loadedLevelName { get; private set; } = "";
 
         public static void LoadLevel(string name)

@@ -15,6 +15,9 @@ namespace UnityEngine
         public static RuntimePlatform Platform = RuntimePlatform.Android;
         public static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "UnityPersistentData");
         public static bool QuitRequested;
+        // Network: reachability, and the text a URL answers (any other URL ends with an error).
+        public static NetworkReachability Reachability = NetworkReachability.NotReachable;
+        public static readonly Dictionary<string, string> WebAnswers = new Dictionary<string, string>();
 
         public static void Reset()
         {
@@ -26,6 +29,7 @@ namespace UnityEngine
             SetScreen(1280, 720);
             LoadedLevels.Clear(); LogErrors.Clear();
             QuitRequested = false;
+            Reachability = NetworkReachability.NotReachable; WebAnswers.Clear();
             Platform = RuntimePlatform.Android;
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.WWW: reads local files (file:// URLs and plain paths) at once; no network here,
-// so any other URL ends with an error.
+// Stand-in for UnityEngine.WWW: reads local files (file:// URLs and plain paths) at once; no network here, so any
+// other URL ends with an error unless the host registered its answer (EngineHost.WebAnswers).
 using System;
 using System.Collections;
 using System.IO;
@@ -22,6 +22,7 @@ namespace UnityEngine
         {
             this.url = url;
             string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
+            if (EngineHost.WebAnswers.TryGetValue(url, out string answer)) { text = answer; bytes = Encoding.UTF8.GetBytes(answer); return; }
             if (path.Contains("://")) { error = "Could not resolve host: no network"; return; }
             if (!File.Exists(path)) { error = "Couldn't open file " + path; return; }
             bytes = File.ReadAllBytes(path);

@@ -41,7 +41,7 @@ public partial class HeroTests
         GameObject coin = EngineHost.CreatePrefab("gold", typeof(CoinEffect), typeof(UILabel));
         coin.GetComponent<CoinEffect>().duration = 0.5f;
         EngineHost.Place<ScoreManager>().goldCoin = coin;
-        new GameObject("UI Camera", typeof(Camera), typeof(UICamera));
+        new GameObject("UI Camera", typeof(Camera), typeof(UICamera)).camera.orthographic = true;
         new GameObject("Player").transform.position = new Vector3(0, 5, 0);
         new GameObject("ground", typeof(BoxCollider)).transform.position = new Vector3(0, 4.5f, 0);
         GameObject cam = new GameObject("Main Camera", typeof(Camera));

@@ -116,6 +116,7 @@ public class MenuTests
         MenuScene.Menu();
         World.Panel<LoadingPanel>("Panel_LOADING");
         RoleRelatePanel p = MenuScene.Heroes();
+        p.animators[7] = null; // a model without an Animator
         EngineHost.Step();
         Assert.Equal("Lv1", p.levelshow.text);
         Assert.Equal("x3", p.curLife.text);
@@ -139,6 +140,7 @@ public class MenuTests
         Assert.Equal("opening", EngineHost.LoadedLevels.Last());
         Assert.False(UI.IsPanelActive("Role_Panel"));
         Assert.True(UI.IsPanelActive("Panel_LOADING"));
+        Assert.Empty(EngineHost.LogErrors);
     }
 
     [Fact]

@@ -38,12 +38,16 @@ public partial class HeroTests
         Pick(eProp.magnet);
         EngineHost.StepSeconds(0.1f);
         Assert.True(Vector3.Distance(coin.transform.position, p.transform.position) < 1);
+        Camera.main.transform.position = p.transform.position + new Vector3(3, 1, -10);
         Enter(coin);
         Assert.Equal(20, GameRecordUtil.GetCurrency(UICurrencyType.Coin));
         Assert.Equal(5, TmpRecordMgr.Instance.playerStat.Score);
         Assert.Equal("x20", PlayPanel.self.coinLabel.text);
         CoinEffect fly = Object.FindObjectOfType<CoinEffect>();
         Assert.Equal("+20", fly.GetComponent<UILabel>().text);
+        // The coin starts where the hero shows on screen.
+        Vector3 hero = Camera.main.WorldToScreenPoint(p.transform.position), at = UICamera.currentCamera.WorldToScreenPoint(fly.transform.position);
+        Assert.True(Mathf.Abs(hero.x - at.x) < 1 && Mathf.Abs(hero.y - at.y) < 1);
         EngineHost.StepSeconds(0.6f);
         Assert.False(coin);
         Assert.False(fly.gameObject.activeSelf);

@@ -81,9 +81,16 @@ public class TitleTests
     [InlineData(23, 3, false)]
     [InlineData(24, 4, true)]
     [InlineData(48, 1, true)]
-    public void Rule_login_day_count_across_24_and_48_hours(int hoursAgo, int day, bool newDay)
+    [InlineData(24, 4, true, true)]
+    public void Rule_login_day_count_across_24_and_48_hours(int hoursAgo, int day, bool newDay, bool online = false)
     {
         World.Boot();
+        if (online)
+        {
+            // The time server answers milliseconds since 1970 after a two-character prefix.
+            EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            EngineHost.WebAnswers["http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1"] = "0=" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        }
         string last = DateTime.Now.AddHours(-hoursAgo).ToString();
         DataUtil.SetString("LastLoginTime", last);
         DataUtil.SetInt("LoginDay", 3);
