@@ -50,7 +50,7 @@ public class BossTalkPanel : MonoBehaviour {
 		// Each finished line waits on showTime; since OnClick sets it to 3 and this then resets it
 		// to 8, a finished line is held about 8 seconds before advancing.
 		if(null == curObj || curObj.isShowEnd){
-			showTime -= Time.fixedDeltaTime;
+			showTime -= Time.deltaTime;
 			if(showTime < 0){
 				if(isBossEnd && isPlayerEnd)
 					OnClose();

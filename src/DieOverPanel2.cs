@@ -66,6 +66,7 @@ public class DieOverPanel2 : MonoBehaviour
             }
             else
                 updateLab.text = "变强";
+            updateTip.SetActive(false);
         }
         else
         {

@@ -47,9 +47,11 @@ public class DieUpdatePanel : MonoBehaviour
     public GameObject DaShengGiftObj;
 
     /// <summary>
-    /// Last level index shown; a higher index on the next refresh plays the upgrade effect.
+    /// Last level index shown, of role curUseRole; a higher index of the same role on the next
+    /// refresh plays the upgrade effect.
     /// </summary>
     public int curUseLevel;
+    int curUseRole = -1;
 
     [HideInInspector]
     public GameObject preWindow;
@@ -152,14 +154,14 @@ public class DieUpdatePanel : MonoBehaviour
     void OnLightStay()
     {
         ComeinLight.SetActive(false);
+        StayLight.SetActive(true);
     }
 
     public void OnLightComin()
     {
         StayLight.SetActive(false);
         ComeinLight.SetActive(true);
-        // The come-in light switches off after 0.5 s. StayLight is never turned back on in this
-        // class.
+        // After 0.5 s the come-in light gives way to the stay light.
         Invoke("OnLightStay", 0.5f);
     }
 
@@ -194,7 +196,7 @@ public class DieUpdatePanel : MonoBehaviour
             btn2.SetActive(false);
         }
 
-        if (curUseLevel < level)
+        if (curUseLevel < level && curUseRole == roleID)
         {
             // Toggling off and then on restarts the effect even if it was already active.
             updateEffect.SetActive(false);
@@ -202,6 +204,7 @@ public class DieUpdatePanel : MonoBehaviour
         }
 
         curUseLevel = level;
+        curUseRole = roleID;
         // The config is keyed by one-based level; for example, level index 2 reads config level 3.
         HeroLevelConfig cfg = ConfigManager.Instance.GetHeroLevelConfig(level + 1);
         Debug.Log("roleID:::::::" + roleID + "level:::" + level);

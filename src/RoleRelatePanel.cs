@@ -711,7 +711,9 @@ public class RoleRelatePanel : MonoBehaviour
 				GameObject panel16 = UIManager.instance.GetPanel("Panel_SuperGift");
 				GameObject panel17 = UIManager.instance.GetPanel("GiftBagPanel");
 				GameObject panel18 = UIManager.instance.GetPanel("RoleBuySuggest");
-				if ((panel11 != null && panel11.activeSelf) || (panel12 != null && panel12.activeSelf) || (panel13 != null && panel13.activeSelf) || (panel14 != null && panel14.activeSelf) || (panel15 != null && panel15.activeSelf) || (panel16 != null && panel16.activeSelf) || (panel17 != null && panel17.activeSelf) || (panel18 != null && panel18.activeSelf))
+				GameObject panel19 = UIManager.instance.GetPanel("Panel_DashengGift");
+				GameObject panel20 = UIManager.instance.GetPanel("Panel_JijiaGift");
+				if ((panel11 != null && panel11.activeSelf) || (panel12 != null && panel12.activeSelf) || (panel13 != null && panel13.activeSelf) || (panel14 != null && panel14.activeSelf) || (panel15 != null && panel15.activeSelf) || (panel16 != null && panel16.activeSelf) || (panel17 != null && panel17.activeSelf) || (panel18 != null && panel18.activeSelf) || (panel19 != null && panel19.activeSelf) || (panel20 != null && panel20.activeSelf))
 				{
 					this.first = this.DefaultCenterPoint;
 					this.second = this.DefaultCenterPoint;

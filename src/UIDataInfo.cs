@@ -277,7 +277,8 @@ public class ConfigManager : MonoBehaviour
 {
     #region Read lottery
     /// <summary>
-    /// Filled on first access through the properties below and kept for the rest of the run.
+    /// Filled on access through the properties below, and kept for the rest of the run once the
+    /// tables have loaded.
     /// </summary>
     List<LotteryData> juniordata;
     List<LotteryData> secondarydata;
@@ -349,9 +350,11 @@ public class ConfigManager : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.Log(string.Format("Error Message : {0}", www.error));
+            www.Dispose();
             yield break;
         }
         XmlReader.ReadXmlData<TKEY, TRECORD>(www.text, keyName, dictRecord);
+        www.Dispose();
     }
 
     #endregion
@@ -465,7 +468,7 @@ public class ConfigManager : MonoBehaviour
     {
         get
         {
-            if (juniordata == null)
+            if (juniordata == null || !IsLoaded)
             {
                 juniordata = GetLotteryConfig(LotteryUI.LotteryType.Junior);
             }
@@ -476,7 +479,7 @@ public class ConfigManager : MonoBehaviour
     {
         get
         {
-            if (secondarydata == null)
+            if (secondarydata == null || !IsLoaded)
             {
                 secondarydata = GetLotteryConfig(LotteryUI.LotteryType.Secondary);
             }
@@ -487,7 +490,7 @@ public class ConfigManager : MonoBehaviour
     {
         get
         {
-            if (seniordata == null)
+            if (seniordata == null || !IsLoaded)
             {
                 seniordata = GetLotteryConfig(LotteryUI.LotteryType.Senior);
             }

@@ -368,7 +368,7 @@ public class pet_Item : MonoBehaviour {
 			// collect button shown below.
 			PlayerPrefs.SetInt("isSearchStartd"+petIndex.ToString(), 0);
 			buttonsearchSpeed.SetActive(false);
-			hatchCD.gameObject.SetActive(false);
+			searchCD.gameObject.SetActive(false);
 			searchLabel.text="获 得";
 			searchCD.gameObject.SetActive(false);
 			getRewardButton.SetActive(true);

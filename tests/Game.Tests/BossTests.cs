@@ -104,12 +104,12 @@ public class BossTests
         Assert.Equal("boss1", p.bossImage.spriteName);
         Assert.Equal("让开！", p.playerObj.label.text);
         Assert.False(p.bossObj.gameObject.activeSelf);
-        EngineHost.StepSeconds(7);
+        EngineHost.StepSeconds(8);
         Assert.Equal("你又来了！", p.bossObj.label.text);
         Assert.False(p.playerObj.gameObject.activeSelf);
-        EngineHost.StepSeconds(14);
+        EngineHost.StepSeconds(17);
         Assert.Equal("这次你过不去。", p.bossObj.label.text);
-        EngineHost.StepSeconds(7);
+        EngineHost.StepSeconds(8);
         Assert.False(UIManager.instance.IsPanelActive("BossTalkPanel"));
         Assert.True(UIManager.instance.IsPanelActive("game_running"));
         Assert.Empty(EngineHost.LogErrors);
