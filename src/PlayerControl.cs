@@ -1086,8 +1086,7 @@ public class PlayerControl : MonoBehaviour
                         }
                         if (hits[i].transform.gameObject.layer == Layer.backgroundIndex)
                         {
-                            // velocity is never assigned here, so this force is always zero.
-                            hits[i].rigidbody.AddForce(velocity);
+                            hits[i].rigidbody.AddForce(rigidbody.velocity);
                         }
                     }
                     // Trigger colliders are told about it too; only the camera update and layer
