@@ -96,7 +96,6 @@ public class PlayerControl : MonoBehaviour
     private float currentColliderHeight;
     public CapsuleCollider playerCollider;
 
-    private Vector3 velocity;
     private PlayerConfig playerConfig;
     private float parentPreX;
 
