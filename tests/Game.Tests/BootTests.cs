@@ -6,7 +6,7 @@ using Xunit;
 public class BootTests
 {
     [Fact]
-    public void J1_ConfigManager_loads_tables_and_config_objects()
+    public void ConfigManager_loads_tables_and_config_objects()
     {
         ConfigManager c = World.Boot();
         Assert.NotNull(c.GetConfig<PlayerConfig>("Player"));
@@ -42,7 +42,7 @@ public class BootTests
     }
 
     [Fact]
-    public void J2_saved_progress_keeps_currencies_heroes_missions_and_volumes()
+    public void saved_progress_keeps_currencies_heroes_missions_and_volumes()
     {
         World.Boot();
         Assert.True(GameRecordUtil.IsRoleOpen(1));
@@ -102,7 +102,7 @@ public class BootTests
     }
 
     [Fact]
-    public void J3_DoRecord_rebuilds_recorded_objects_one_prefab_id_per_frame()
+    public void DoRecord_rebuilds_recorded_objects_one_prefab_id_per_frame()
     {
         World.Fresh();
         GameObject tree = EngineHost.CreatePrefab("tree", typeof(RecordInfo)), stone = EngineHost.CreatePrefab("stone", typeof(RecordInfo));

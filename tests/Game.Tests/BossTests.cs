@@ -30,7 +30,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss01_starts_on_game_start_takes_hits_and_its_death_ends_the_level()
+    public void Boss01_starts_on_game_start_takes_hits_and_its_death_ends_the_level()
     {
         Boss01 boss = Level<Boss01>();
         EngineHost.Wire(boss.bossDoor);
@@ -78,7 +78,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J28_Entrance_cutscene_then_BossTalkPanel_plays_the_mission_dialogue()
+    public void Entrance_cutscene_then_BossTalkPanel_plays_the_mission_dialogue()
     {
         Boss01 boss = Level<Boss01>();
         BossTalkPanel p = World.Panel<BossTalkPanel>("BossTalkPanel").GetComponent<BossTalkPanel>();
@@ -116,7 +116,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss01_first_attack_only_shows_the_guide_then_its_weapon_hurts_the_hero()
+    public void Boss01_first_attack_only_shows_the_guide_then_its_weapon_hurts_the_hero()
     {
         GameObject weapon = null;
         Boss01 boss = Level<Boss01>(b =>
@@ -146,7 +146,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss07Spot_drops_the_boss_platform_in_to_throw_a_fireball_and_lifts_it_away()
+    public void Boss07Spot_drops_the_boss_platform_in_to_throw_a_fireball_and_lifts_it_away()
     {
         Boss07 boss = Level<Boss07>(b => { b.name = "boss 07"; b.fireBallPrefab = EngineHost.CreatePrefab("fireball", typeof(Rigidbody)); });
         PlayerControl.self.OnInitOver();
@@ -171,7 +171,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss02_summons_minions_and_the_tip_points_to_it_off_screen()
+    public void Boss02_summons_minions_and_the_tip_points_to_it_off_screen()
     {
         Boss02 boss = Level<Boss02>(b =>
         {
@@ -199,7 +199,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss04_throws_a_ball_at_the_hero_in_view_and_the_ball_hurts_him()
+    public void Boss04_throws_a_ball_at_the_hero_in_view_and_the_ball_hurts_him()
     {
         Level<Boss04>(b =>
         {
@@ -261,7 +261,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J27_Boss02Control_platform_sinks_to_a_spot_rocks_rises_and_starts_again()
+    public void Boss02Control_platform_sinks_to_a_spot_rocks_rises_and_starts_again()
     {
         World.Fresh();
         GameObject rock = new GameObject("rock");

@@ -2,14 +2,14 @@ using UnityEngine;
 using Xunit;
 using static MenuScene;
 
-// Menu and after-level flows: item shop (J8), hero gift and after-level popups (J9, J29), the suggested gift (J23).
+// Menu and after-level flows: item shop, hero gift and after-level popups, the suggested gift.
 public class FlowTests
 {
     static UIManager UI { get { return UIManager.instance; } }
     const string Pub = "com.game.publisher.PublisherSDK";
 
     [Fact]
-    public void J8_tools_button_shows_the_shop_buys_with_coins_offers_coins_when_short_and_closes_to_the_heroes()
+    public void tools_button_shows_the_shop_buys_with_coins_offers_coins_when_short_and_closes_to_the_heroes()
     {
         World.Boot();
         GameRecordUtil.AddCurrency(UICurrencyType.Coin, 500, UICurrencyType.None);
@@ -36,7 +36,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J9_StartGame_on_locked_hero8_offers_its_gift_unpaid_stays_and_close_selects_hero1()
+    public void StartGame_on_locked_hero8_offers_its_gift_unpaid_stays_and_close_selects_hero1()
     {
         World.Boot();
         PublicMenuPanel menu = Menu();
@@ -56,7 +56,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J29_level_complete_saves_chests_opens_the_next_mission_once_then_chest_then_hero_gift()
+    public void level_complete_saves_chests_opens_the_next_mission_once_then_chest_then_hero_gift()
     {
         World.Boot();
         AndroidJavaObject.SetAnswer(Pub, "isCanShowGift", true);
@@ -103,7 +103,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void J23_DieOverPanel2_close_offers_a_suggested_gift_unpaid_stays_and_its_close_leaves_once()
+    public void DieOverPanel2_close_offers_a_suggested_gift_unpaid_stays_and_its_close_leaves_once()
     {
         World.HeroLevel();
         AndroidJavaObject.SetAnswer(Pub, "isCanShowGift", true);

@@ -20,7 +20,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void J35_TutorialTrigger_shows_a_hint_while_the_hero_is_inside()
+    public void TutorialTrigger_shows_a_hint_while_the_hero_is_inside()
     {
         World.Boot();
         CameraControl c = Level();
@@ -44,7 +44,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void J35_DemoPanel_buttons_close_the_waiting_guide()
+    public void DemoPanel_buttons_close_the_waiting_guide()
     {
         PlayerControl p = HeroTests.Level();
         GuideControl g = EngineHost.Place<GuideControl>();
@@ -77,7 +77,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void J36_camera_follows_the_hero_past_its_dead_zones_and_eases_in_flight()
+    public void camera_follows_the_hero_past_its_dead_zones_and_eases_in_flight()
     {
         World.Boot();
         CameraControl c = Level();
@@ -98,7 +98,7 @@ public class GuideTests
     }
 
     [Fact]
-    public void J36_boss_cut_in_locks_on_the_boss_then_glides_back_and_opens_the_HUD()
+    public void boss_cut_in_locks_on_the_boss_then_glides_back_and_opens_the_HUD()
     {
         BossBase boss = BossTests.Level<BossBase>();
         CameraControl c = CameraControl.self;

@@ -2,7 +2,7 @@ using LanbeRa;
 using UnityEngine;
 using Xunit;
 
-// Hero in a level: spawn, moves, hits, throws, HP, death and revive (J19..J23); pickups in PickupTests.cs.
+// Hero in a level: spawn, moves, hits, throws, HP, death and revive; pickups in PickupTests.cs.
 public partial class HeroTests
 {
     // A level as its scene holds it: hero prefabs of roles 1 and 4, HUD and death panels, pet, score
@@ -83,7 +83,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J19_hero_spawns_as_saved_role_and_switches_role_keeping_HP()
+    public void hero_spawns_as_saved_role_and_switches_role_keeping_HP()
     {
         PlayerControl p = Level();
         Assert.Equal("XiongDa", p.roleSkin.name);
@@ -105,7 +105,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J20_hero_runs_slides_stops_after_the_slide_and_double_jumps()
+    public void hero_runs_slides_stops_after_the_slide_and_double_jumps()
     {
         PlayerControl p = Level();
         float x = p.transform.position.x;
@@ -135,7 +135,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J21_attack_hits_a_monster_and_falling_on_one_stomps_it()
+    public void attack_hits_a_monster_and_falling_on_one_stomps_it()
     {
         PlayerControl p = Level();
         Monster[] m = new Monster[2];
@@ -167,7 +167,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J22_throw_spends_a_nut_and_launches_it()
+    public void throw_spends_a_nut_and_launches_it()
     {
         PlayerControl p = Level();
         TmpRecordMgr.Instance.playerStat.NutCount = 1;
@@ -209,7 +209,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J23_death_counts_down_then_coins_revive_at_the_checkpoint()
+    public void death_counts_down_then_coins_revive_at_the_checkpoint()
     {
         PlayerControl p = Level();
         ResurrectPoint cp = Spot<ResurrectPoint>("checkpoint");

@@ -20,7 +20,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J29_GameCompleteTrigger_wins_and_shows_the_complete_panel_after_3s()
+    public void GameCompleteTrigger_wins_and_shows_the_complete_panel_after_3s()
     {
         PlayerControl hero = Level();
         GameObject win = new GameObject("winCamera");
@@ -42,7 +42,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J30_ResurrectPoint_resets_its_objects_when_the_hero_revives_there()
+    public void ResurrectPoint_resets_its_objects_when_the_hero_revives_there()
     {
         PlayerControl hero = Level();
         GameObject crate = new GameObject("box", typeof(BoxCollider), typeof(MeshRenderer), typeof(Rigidbody));
@@ -83,7 +83,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J31_Stomped_bomb_box_counts_down_and_its_blast_breaks_a_box_for_props_and_score()
+    public void Stomped_bomb_box_counts_down_and_its_blast_breaks_a_box_for_props_and_score()
     {
         PlayerControl hero = Level();
         EngineHost.RegisterPrefab("prefab/baozhafanwei", EngineHost.CreatePrefab("baozhafanwei"));
@@ -125,7 +125,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_Plate_door_mine_car_fallen_stone_secret_room_water_and_traps()
+    public void Plate_door_mine_car_fallen_stone_secret_room_water_and_traps()
     {
         PlayerControl hero = Level();
         Collider h = hero.collider;
@@ -179,7 +179,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_SlideTrigger_carries_the_running_hero_along_its_spline()
+    public void SlideTrigger_carries_the_running_hero_along_its_spline()
     {
         PlayerControl hero = Level(true);
         GameObject slope = new GameObject("slope", typeof(BoxCollider), typeof(SplineController));
@@ -203,7 +203,7 @@ public class LevelTests
     class Enables : MonoBehaviour { public int n; void OnEnable() { n++; } }
 
     [Fact]
-    public void J33_Crow_leaves_as_the_hero_comes_and_returns_after_frog_croaks_special_role_blinks()
+    public void Crow_leaves_as_the_hero_comes_and_returns_after_frog_croaks_special_role_blinks()
     {
         PlayerControl hero = Level();
         Crow crow = EngineHost.Place<Crow>(new GameObject("crow", typeof(Animation), typeof(AudioSource)));
@@ -232,7 +232,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_UpDownStone_thuds_each_time_it_comes_back_down()
+    public void UpDownStone_thuds_each_time_it_comes_back_down()
     {
         World.Fresh();
         GameObject g = new GameObject("stone", typeof(AudioSource));
@@ -247,7 +247,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_TreeFall_turns_on_its_root_and_thuds_on_solid_ground_only()
+    public void TreeFall_turns_on_its_root_and_thuds_on_solid_ground_only()
     {
         World.Fresh();
         GameObject tree = new GameObject("tree", typeof(Rigidbody), typeof(AudioSource));
@@ -261,7 +261,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_PlatformControl_lets_the_hero_pass_up_through_its_platform()
+    public void PlatformControl_lets_the_hero_pass_up_through_its_platform()
     {
         PlayerControl hero = Level(true);
         GameObject board = new GameObject("board", typeof(BoxCollider));
@@ -274,7 +274,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J32_AnimatorControl_keeps_a_walking_model_on_its_parent_path()
+    public void AnimatorControl_keeps_a_walking_model_on_its_parent_path()
     {
         World.Fresh();
         GameObject model = new GameObject("model", typeof(Animator), typeof(AnimatorControl));

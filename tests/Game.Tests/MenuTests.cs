@@ -77,7 +77,7 @@ public class MenuTests
     static UIManager UI { get { return UIManager.instance; } }
 
     [Fact]
-    public void J9_StartGame_offers_a_locked_hero_then_starts_the_mission_or_the_next_one()
+    public void StartGame_offers_a_locked_hero_then_starts_the_mission_or_the_next_one()
     {
         World.Boot();
         PublicMenuPanel menu = MenuScene.Menu();
@@ -107,7 +107,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J10_hero_select_shows_stats_gift_slots_browses_and_leaves_on_escape()
+    public void hero_select_shows_stats_gift_slots_browses_and_leaves_on_escape()
     {
         World.Boot();
         for (int i = 2; i <= 8; i++) GameRecordUtil.AddRoleLevel(i, i == 4 ? 5 : i == 2 ? 3 : 1);
@@ -144,7 +144,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J11_buy_a_hero_with_coins_or_short_of_diamonds_or_unpaid_money()
+    public void buy_a_hero_with_coins_or_short_of_diamonds_or_unpaid_money()
     {
         World.Boot();
         PublicMenuPanel menu = MenuScene.Menu();
@@ -174,7 +174,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J12_level_up_free_first_then_unpaid_cycles_and_closes_back()
+    public void level_up_free_first_then_unpaid_cycles_and_closes_back()
     {
         World.Boot();
         RoleRelatePanel heroes = MenuScene.Heroes();
@@ -219,7 +219,7 @@ public class MenuTests
         return r;
     }
 
-    // Issue 9 (5): after mission 4 the hero-8 gift pops up only while hero 8 is below the top level.
+    // After mission 4 the hero-8 gift pops up only while hero 8 is below the top level.
     [Theory, InlineData(0, true), InlineData(5, false)]
     public void Slip5_hero8_gift_pops_after_mission4_only_below_the_top_level(int level8, bool pops)
     {

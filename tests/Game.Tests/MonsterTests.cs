@@ -25,7 +25,7 @@ public class MonsterTests
     }
 
     [Fact]
-    public void J26_Monster_patrols_turns_and_dies_with_score_combo_and_big_coin()
+    public void Monster_patrols_turns_and_dies_with_score_combo_and_big_coin()
     {
         Monster m = Level(out PlayerControl hero);
         m.dropBigCoin = true;
@@ -63,7 +63,7 @@ public class MonsterTests
     }
 
     [Fact]
-    public void J26_ShootMonster_fires_at_the_hero_and_the_bullet_hurts_him()
+    public void ShootMonster_fires_at_the_hero_and_the_bullet_hurts_him()
     {
         Monster m = Level(out PlayerControl hero);
         GameObject bullet = EngineHost.CreatePrefab("bullet", typeof(BoxCollider), typeof(MonsterBullet));

@@ -21,7 +21,7 @@ public class PetTests
     static void Frames() { EngineHost.StepSeconds(0.2f); }
 
     [Fact]
-    public void J17_feed_through_PetHatchPanel_levels_up_skip_the_timer_and_choose_the_pet()
+    public void feed_through_PetHatchPanel_levels_up_skip_the_timer_and_choose_the_pet()
     {
         World.Boot();
         Pet_Manager.SetPetLevel(1, 1);
@@ -54,7 +54,7 @@ public class PetTests
         Assert.Equal("yizhaohuan", card.buttonCallSprite.GetComponent<UISprite>().spriteName);
     }
 
-    // Issue 9 (1): an owned pet's card shows its buttons and level; a pet not owned yet hides them.
+    // An owned pet's card shows its buttons and level; a pet not owned yet hides them.
     [Fact]
     public void Slip1_owned_pet_card_shows_buttons_and_level_not_owned_hides_them()
     {
@@ -95,7 +95,7 @@ public class PetTests
     }
 
     [Fact]
-    public void J18_pet_purchase_offers_the_last_locked_pet_unpaid_money_then_coins_and_closes()
+    public void pet_purchase_offers_the_last_locked_pet_unpaid_money_then_coins_and_closes()
     {
         World.Boot();
         for (int i = 2; i <= 7; i++) Pet_Manager.SetPetLevel(i, 1);

@@ -42,7 +42,7 @@ public class PetTrapTests
     }
 
     [Fact]
-    public void J34_freeing_a_random_pet_shows_its_dialog_and_counts_a_rescue()
+    public void freeing_a_random_pet_shows_its_dialog_and_counts_a_rescue()
     {
         GameObject trap = Scene(0);
         World.Panel<DialogPanel>("DialogPanel");
@@ -60,7 +60,7 @@ public class PetTrapTests
     }
 
     [Fact]
-    public void J34_freeing_a_set_pet_brings_it_out_for_the_run_keeps_the_chosen_pet_and_shows_the_pet_tip()
+    public void freeing_a_set_pet_brings_it_out_for_the_run_keeps_the_chosen_pet_and_shows_the_pet_tip()
     {
         GameObject trap = Scene(2);
         Pet_Manager.SetPetLevel(1, 1);

@@ -2,11 +2,11 @@ using LanbeRa;
 using UnityEngine;
 using Xunit;
 
-// Pickups and coins (J24, J25), on the level built in HeroTests.cs.
+// Pickups and coins, on the level built in HeroTests.cs.
 public partial class HeroTests
 {
     [Fact]
-    public void J24_pickups_give_a_nut_and_flight_until_FlightOver()
+    public void pickups_give_a_nut_and_flight_until_FlightOver()
     {
         PlayerControl p = Level();
         PropTrigger nut = Pick(eProp.nut);
@@ -27,7 +27,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J25_magnet_pulls_a_coin_whose_pickup_saves_doubled_coins_and_flies_to_the_counter()
+    public void magnet_pulls_a_coin_whose_pickup_saves_doubled_coins_and_flies_to_the_counter()
     {
         PlayerControl p = Level();
         GameRecordUtil.AddCurrency(UICurrencyType.Tools4_DoubleCoin, 1, UICurrencyType.None);
@@ -56,7 +56,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J24_fruits_chest_honey_count_fruit_icons_pop_and_a_star_shows_below_three()
+    public void fruits_chest_honey_count_fruit_icons_pop_and_a_star_shows_below_three()
     {
         Level();
         ScoreManager s = ScoreManager.self;
@@ -78,7 +78,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J24_hongbao_opens_its_panel_freezing_play_until_JumpToNextPanel()
+    public void hongbao_opens_its_panel_freezing_play_until_JumpToNextPanel()
     {
         PlayerControl p = Level();
         World.Panel<hongbaoPanel>("hongbaoPanel");
@@ -99,7 +99,7 @@ public partial class HeroTests
     }
 
     [Fact]
-    public void J24_hammer_holds_the_hero_until_RoleSelectPanel_OnHammer_arms_him()
+    public void hammer_holds_the_hero_until_RoleSelectPanel_OnHammer_arms_him()
     {
         PlayerControl p = Level();
         World.Panel<RoleSelectPanel>("RoleSelectPanel");
@@ -116,7 +116,7 @@ public partial class HeroTests
     }
 
     [Theory, InlineData(1, "Panel_DashengGift", 33), InlineData(2, "Panel_JijiaGift", 34)]
-    public void J24_boss_chest_offers_the_hero_gift_of_the_mission_unpaid_stays_open(int mission, string panel, int charge)
+    public void boss_chest_offers_the_hero_gift_of_the_mission_unpaid_stays_open(int mission, string panel, int charge)
     {
         Level();
         World.Panel<GiftXDPanel>("Panel_DashengGift");

@@ -47,7 +47,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J37_level_music_replaces_menu_music_clicks_sound_and_boss_death_stops_it()
+    public void level_music_replaces_menu_music_clicks_sound_and_boss_death_stops_it()
     {
         World.Boot();
         musicManager m = musicManager.self;
@@ -85,7 +85,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J38_Flush_sends_one_page_log_per_open_page()
+    public void Flush_sends_one_page_log_per_open_page()
     {
         World.Boot();
         int id = 11;
@@ -102,7 +102,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J39_SDK_bridges_make_their_Java_calls_on_Android()
+    public void SDK_bridges_make_their_Java_calls_on_Android()
     {
         World.Fresh();
         CallSdks();
@@ -124,7 +124,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J40_LocalizeConfig_gives_both_texts_and_reloads_the_language_on_edit()
+    public void LocalizeConfig_gives_both_texts_and_reloads_the_language_on_edit()
     {
         World.Fresh();
         LocalizeConfig c = EngineHost.Place<LocalizeConfig>();
@@ -137,7 +137,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J41_debug_box_shows_its_blast_cube_for_5_seconds()
+    public void debug_box_shows_its_blast_cube_for_5_seconds()
     {
         World.Fresh();
         GameObject box = new GameObject("box", typeof(Rigidbody), typeof(Box), typeof(BoxDebug));
@@ -155,7 +155,7 @@ public class PlatformTests
     }
 
     [Fact]
-    public void J41_showAlertTip_rises_fades_in_and_goes_after_about_2_seconds()
+    public void showAlertTip_rises_fades_in_and_goes_after_about_2_seconds()
     {
         World.Fresh();
         UITipsShow u = EngineHost.Place<UITipsShow>();

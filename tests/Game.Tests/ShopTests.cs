@@ -9,7 +9,7 @@ public class ShopTests
     static UIManager UI { get { return UIManager.instance; } }
 
     [Fact]
-    public void J13_gift_offers_stay_open_when_unpaid_and_close()
+    public void gift_offers_stay_open_when_unpaid_and_close()
     {
         World.Boot();
         Shown(Ui<GameCompletePanel>("game_COMPLETE"));
@@ -55,7 +55,7 @@ public class ShopTests
     static string Prize(GameObject g) { return g.GetComponent<UISprite>().spriteName + " " + g.GetComponentInChildren<UILabel>().text; }
 
     [Fact]
-    public void J14_ClickOpenBox_spends_50_coins_grants_the_prize_and_lowers_the_chest_count()
+    public void ClickOpenBox_spends_50_coins_grants_the_prize_and_lowers_the_chest_count()
     {
         World.Boot();
         GameRecordUtil.SetInt("ChestNum", 2);
@@ -111,7 +111,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J15_UnlockPanel_shows_the_stars_and_unlocks_with_diamonds_or_money_and_the_level_list_follows()
+    public void UnlockPanel_shows_the_stars_and_unlocks_with_diamonds_or_money_and_the_level_list_follows()
     {
         World.Boot();
         UnlockPanel u = Unlock();
@@ -142,7 +142,7 @@ public class ShopTests
         Assert.False(m.LevelList[3].lockObj.activeSelf || u.panel.activeSelf);
     }
 
-    // Issue 9 (4): "unlock all" opens every level and refreshes every level button, the last one too.
+    // "Unlock all" opens every level and refreshes every level button, the last one too.
     [Fact]
     public void Slip4_UnlockAll_for_280_diamonds_opens_and_refreshes_every_level_button()
     {
@@ -160,7 +160,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J16_currency_purchase_confirms_the_price_stays_unpaid_and_shows_the_balance()
+    public void currency_purchase_confirms_the_price_stays_unpaid_and_shows_the_balance()
     {
         World.Boot();
         PublicMenuPanel menu = Menu();

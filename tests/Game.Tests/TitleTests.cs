@@ -41,7 +41,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void J4_title_screen_sets_up_from_the_sdks_and_Escape_exits()
+    public void title_screen_sets_up_from_the_sdks_and_Escape_exits()
     {
         World.Boot();
         LoggedInToday();
@@ -67,7 +67,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void J5_first_login_starts_day_one_and_shows_the_reward()
+    public void first_login_starts_day_one_and_shows_the_reward()
     {
         World.Boot();
         Title();
@@ -102,7 +102,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void J6_title_buttons_toggle_settings_music_and_open_help_and_about()
+    public void title_buttons_toggle_settings_music_and_open_help_and_about()
     {
         World.Boot();
         LoggedInToday();
@@ -137,7 +137,7 @@ public class TitleTests
     [InlineData("OnCDKey", Pub, "openCDKey")]
     [InlineData("OnAction", Pub, "openRank")]
     [InlineData("OnClose", Bill, "exitGame")]
-    public void J6_title_service_buttons_call_the_sdk(string button, string cls, string method)
+    public void title_service_buttons_call_the_sdk(string button, string cls, string method)
     {
         World.Boot();
         LoggedInToday();
@@ -148,7 +148,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void J7_OnLoading_after_the_login_reward_shows_the_role_panel()
+    public void OnLoading_after_the_login_reward_shows_the_role_panel()
     {
         World.Boot();
         Blank("Role_Panel");
@@ -166,7 +166,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void J8_top_menu_shows_currencies_buys_navigates_and_goes_back()
+    public void top_menu_shows_currencies_buys_navigates_and_goes_back()
     {
         World.Boot();
         GameRecordUtil.AddCurrency(UICurrencyType.Coin, 1234, UICurrencyType.None);
