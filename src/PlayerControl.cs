@@ -132,7 +132,7 @@ public class PlayerControl : MonoBehaviour
     private int slideTimeHash = Animator.StringToHash("SlideTime");
     private int heightHash = Animator.StringToHash("Height");
     private int yVelocityHash = Animator.StringToHash("Y_Velocity");
-    private int isFlight = Animator.StringToHash("IsFlight");
+    private int flightHash = Animator.StringToHash("IsFlight");
     private int throwHash = Animator.StringToHash("DoThrow");
 
     private int jumpNameHash = Animator.StringToHash("Base Layer.Jump");
@@ -254,32 +254,32 @@ public class PlayerControl : MonoBehaviour
             GameRecordUtil.SetInt("RoleID", TSingleton<TmpRecordMgr>.Instance.OldRoleId);
     }
 
-    public void setSuitVisible(bool var)
+    public void setSuitVisible(bool visible)
     {
         for (int i = 0; i < bodys.Length; ++i)
         {
             if (null != bodys[i])
             {
-                bodys[i].SetActive(var);
+                bodys[i].SetActive(visible);
             }
         }
     }
 
-    public void setGunVisible(bool var)
+    public void setGunVisible(bool visible)
     {
         if (isUseGun && gun != null)
         {
             // Layer 0 while shown and layer 8 while hidden, so the hidden gun drops out of
             // whatever masks test layer 0.
-            gun.layer = var ? 0 : 8;
-            gun.SetActive(var);
+            gun.layer = visible ? 0 : 8;
+            gun.SetActive(visible);
         }
     }
 
-    public void setUseHammer(bool var)
+    public void setUseHammer(bool useHammer)
     {
-        isUseHammer = var;
-        animator.SetBool(hammerHash, var);
+        isUseHammer = useHammer;
+        animator.SetBool(hammerHash, useHammer);
     }
 
     public bool isInThrowAnim()
@@ -362,7 +362,7 @@ public class PlayerControl : MonoBehaviour
         animator.SetFloat(speedHash, Mathf.Abs(speed));
         animator.SetBool(groundedHash, true);
         animator.SetBool(pushHash, false);
-        animator.SetBool(isFlight, false);
+        animator.SetBool(flightHash, false);
         animator.SetBool(jumpHash, false);
         animator.Update(2);
         dontmove = true;
@@ -598,19 +598,19 @@ public class PlayerControl : MonoBehaviour
         moveSpeed.z = 0;
         if (isGrounded && !isBounce && !isJumping && moveSpeed != Vector3.zero && injureTime < 2.5)
         {
-            Vector3 temp=moveSpeed;
+            Vector3 slopeSpeed=moveSpeed;
             // Turns ground movement into movement along the slope (right axis crossed with the
             // ground normal) at the same speed, and flips it if that would reverse the horizontal
             // direction.
             Vector3 projectSpeedDir = Vector3.Cross(tr.right,groundNormal).normalized;
             float projectSpeedMagnitude = Mathf.Sqrt(moveSpeed.sqrMagnitude / projectSpeedDir.sqrMagnitude);
-            temp.x=projectSpeedMagnitude*projectSpeedDir.x;
-            temp.y=projectSpeedMagnitude*projectSpeedDir.y;
-            if (moveSpeed.x*temp.x<0)
+            slopeSpeed.x=projectSpeedMagnitude*projectSpeedDir.x;
+            slopeSpeed.y=projectSpeedMagnitude*projectSpeedDir.y;
+            if (moveSpeed.x*slopeSpeed.x<0)
             {
-                temp*=-1;
+                slopeSpeed*=-1;
             }
-            moveSpeed = temp;
+            moveSpeed = slopeSpeed;
         }
 
         //apply velocity  
@@ -757,7 +757,7 @@ public class PlayerControl : MonoBehaviour
         tr.rotation = (Quaternion.Euler(0, Mathf.Lerp(270f, 90f, turnTime), 0));
 
         //fade to direction
-        turnTime = Mathf.Lerp(turnTime, (float)(direction == 1 ? 1 : 0), Time.deltaTime * 10);
+        turnTime = Mathf.Lerp(turnTime, direction == 1 ? 1 : 0, Time.deltaTime * 10);
 
         wantedJumpTime = wantedJumpTime - Time.deltaTime;
 
@@ -953,7 +953,7 @@ public class PlayerControl : MonoBehaviour
             return;
         }
 
-        bool bedetermined = false;
+        bool isCrushed = false;
         bool obstacleSide = false;
         bool detectGrounded = false;
 
@@ -1009,7 +1009,7 @@ public class PlayerControl : MonoBehaviour
                     {
                         if (layer == Layer.obstacleIndex)
                         {
-                            bedetermined = true;
+                            isCrushed = true;
                         }
                     }
                     else if (layer == Layer.obstacleIndex)
@@ -1050,7 +1050,7 @@ public class PlayerControl : MonoBehaviour
             isFall = false;
         }
 
-        if (isGrounded && bedetermined)
+        if (isGrounded && isCrushed)
         {
             DirectDead();
         }
@@ -1063,10 +1063,10 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     void CheckGrounded()
     {
-        Vector3 sp = tr.position + playerCollider.center +
+        Vector3 bottomCenter = tr.position + playerCollider.center +
                      Vector3.up * (-playerCollider.height * 0.5f + playerCollider.radius);
-        Vector3 p2 = sp + Vector3.up * (playerCollider.height - 2f * playerCollider.radius);
-        RaycastHit[] hits = Physics.CapsuleCastAll(sp, p2,
+        Vector3 topCenter = bottomCenter + Vector3.up * (playerCollider.height - 2f * playerCollider.radius);
+        RaycastHit[] hits = Physics.CapsuleCastAll(bottomCenter, topCenter,
             playerCollider.radius, Vector3.down, 1.0f);
         if (hits.Length > 0)
         {
@@ -1095,10 +1095,10 @@ public class PlayerControl : MonoBehaviour
             }
         }
 
-        Ray ray2 = new Ray(tr.position + Vector3.up, Vector3.down);
+        Ray downRay = new Ray(tr.position + Vector3.up, Vector3.down);
         RaycastHit hit;
         float height = 0;
-        if (Physics.Raycast(ray2, out hit))
+        if (Physics.Raycast(downRay, out hit))
         {
             height = hit.distance;
             animator.SetFloat(heightHash, height);
@@ -1121,10 +1121,10 @@ public class PlayerControl : MonoBehaviour
     void CheckHead()
     {
         //hit top detect
-        Vector3 sp = transform.position + playerCollider.center +
+        Vector3 bottomCenter = transform.position + playerCollider.center +
                      Vector3.up * (-playerCollider.height * 0.5f + playerCollider.radius);
-        Vector3 p2 = sp + Vector3.up * (playerCollider.height - 2f * playerCollider.radius);
-        RaycastHit[] hits = Physics.CapsuleCastAll(sp, p2,
+        Vector3 topCenter = bottomCenter + Vector3.up * (playerCollider.height - 2f * playerCollider.radius);
+        RaycastHit[] hits = Physics.CapsuleCastAll(bottomCenter, topCenter,
             playerCollider.radius, Vector3.up, 1.0f);
         if (hits.Length > 0)
         {
@@ -1151,25 +1151,25 @@ public class PlayerControl : MonoBehaviour
     /// parentPreX must start at the parent's current x, or the first platform correction would see
     /// a false jump.
     /// </summary>
-    public void OnParent(Transform pt)
+    public void OnParent(Transform newParent)
     {
-        tr.parent = pt;
-        parentPreX = pt.transform.position.x;
+        tr.parent = newParent;
+        parentPreX = newParent.transform.position.x;
     }
 
     /// <summary>
     /// Starts a jump along the given direction at the given force, clearing both jump flags so the
     /// player can jump twice again. Calls made during an active bounce are ignored.
     /// </summary>
-    public void OnBounce(float _force, Vector3 _derection, bool _fixed)
+    public void OnBounce(float bounceForce, Vector3 bounceDirection, bool isFixed)
     {
         if (isBounce)
         {
             Debug.Log("player is onbounce already");
             return;
         }
-        isBounceFixed = _fixed;
-        Vector3 bounce = _derection * _force;
+        isBounceFixed = isFixed;
+        Vector3 bounce = bounceDirection * bounceForce;
 
         if (slideStopTime == 0)
             GameTools.PlayEff(audio, throwSound);
@@ -1185,13 +1185,13 @@ public class PlayerControl : MonoBehaviour
             animator.SetBool(jumpHash, isJumping);
         }
 
-        if (_fixed)
-            speed = System.Convert.ToInt32((float)_derection.x / Mathf.Abs(_derection.x));
+        if (isFixed)
+            speed = System.Convert.ToInt32(bounceDirection.x / Mathf.Abs(bounceDirection.x));
     }
 
-    public void OnBounce(float _force)
+    public void OnBounce(float bounceForce)
     {
-        OnBounce(_force, Vector3.up, false);    
+        OnBounce(bounceForce, Vector3.up, false);    
     }
 
     #region skill animation logic
@@ -1296,38 +1296,38 @@ public class PlayerControl : MonoBehaviour
         }
         PlayPanel.self.UpdateUI();
         animator.ResetTrigger(throwHash);
-        Vector3 shitf = throwShift;
-        shitf.x *= direction;
-        GameObject throw_obj = null;
+        Vector3 throwOffset = throwShift;
+        throwOffset.x *= direction;
+        GameObject thrownObject = null;
         if (isUseHammer && hammerPrefab != null)
         {
             // The hammer uses throwPrefab's rotation, so throwPrefab must be set even when only
             // the hammer is thrown.
-            throw_obj = (GameObject) Instantiate(hammerPrefab, transform.position + shitf, throwPrefab.transform.rotation);
+            thrownObject = (GameObject) Instantiate(hammerPrefab, transform.position + throwOffset, throwPrefab.transform.rotation);
         }
         else
         {
-            throw_obj = (GameObject) Instantiate(throwPrefab, transform.position + shitf, throwPrefab.transform.rotation);
+            thrownObject = (GameObject) Instantiate(throwPrefab, transform.position + throwOffset, throwPrefab.transform.rotation);
             
         }
         if (direction < 0)
         {
-            throw_obj.transform.eulerAngles += new Vector3(0, 180, 0);
+            thrownObject.transform.eulerAngles += new Vector3(0, 180, 0);
         }
         if (isUseGun && gun != null && gun.activeSelf)
         {
-            ParticleSystem gun_eff = gun.GetComponentInChildren<ParticleSystem>();
-            if (gun_eff != null)
+            ParticleSystem gunEffect = gun.GetComponentInChildren<ParticleSystem>();
+            if (gunEffect != null)
             {
-                gun_eff.Play();
+                gunEffect.Play();
             }
         }
         // Kinematic or body-less projectiles get no launch velocity and make no throw sound.
-        if (null!=throw_obj.rigidbody && !throw_obj.rigidbody.isKinematic)
+        if (null!=thrownObject.rigidbody && !thrownObject.rigidbody.isKinematic)
         {
-            Vector3 dir = throwDirection * throwForce;
-            dir.x *= direction;
-            throw_obj.rigidbody.velocity = dir;
+            Vector3 throwVelocity = throwDirection * throwForce;
+            throwVelocity.x *= direction;
+            thrownObject.rigidbody.velocity = throwVelocity;
             GameTools.PlayEff(audio, throwSound);
         }
     }
@@ -1336,8 +1336,8 @@ public class PlayerControl : MonoBehaviour
 
     public void ApplyStep()
     {
-        GameObject obj = (GameObject)Instantiate(stepEffect, transform.position, Quaternion.identity);
-        obj.SetActive(true);
+        GameObject step = (GameObject)Instantiate(stepEffect, transform.position, Quaternion.identity);
+        step.SetActive(true);
     }
 
     #endregion
@@ -1349,7 +1349,7 @@ public class PlayerControl : MonoBehaviour
         if (flight.flightEnable)
             return;
         flight.flightEnable = true;
-        animator.SetBool(isFlight, true);
+        animator.SetBool(flightHash, true);
         animator.CrossFade(flightNameHash, 0.1f);
         // The skin is turned 90 degrees while flying and turned back in FlightOver; the early
         // returns keep the two balanced.
@@ -1363,7 +1363,7 @@ public class PlayerControl : MonoBehaviour
         if (!flight.flightEnable)
             return;
         flight.flightEnable = false;
-        animator.SetBool(isFlight, false);
+        animator.SetBool(flightHash, false);
         roleSkin.transform.eulerAngles -= new Vector3(0, 90, 0);
         PlayPanel.self.throwButton.SetActive(true);
     }
@@ -1430,9 +1430,9 @@ public class PlayerControl : MonoBehaviour
             // The pet can restore a full heart after a survived hit with a chance of
             // hpRevertChance percent, 0 to 99.
             if (petHpRevert) {
-                System.Random r = new System.Random ();
-                int value = r.Next (0, 100);
-                if (value >= 0 && value < hpRevertChance) {
+                System.Random random = new System.Random ();
+                int roll = random.Next (0, 100);
+                if (roll >= 0 && roll < hpRevertChance) {
                     RealHP += 2;
                 }
             }
@@ -1583,7 +1583,7 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Pet IDs start at 1 and index petFbx[id - 1]. Levels above 3 leave obj null, and the
+    /// Pet IDs start at 1 and index petFbx[id - 1]. Levels above 3 leave petObject null, and the
     /// parenting below would throw.
     /// </summary>
     public void LoadPet()
@@ -1592,7 +1592,7 @@ public class PlayerControl : MonoBehaviour
         {
             return;
         }
-        GameObject obj = null;
+        GameObject petObject = null;
         int petLibID = Pet_Manager.GetCurPet();
         int petLibLevel = Pet_Manager.GetPetLevel(petLibID);
         if (petLibLevel < 1)
@@ -1602,21 +1602,21 @@ public class PlayerControl : MonoBehaviour
         switch (petLibLevel)
         {
             case 1:
-                obj = (GameObject)Instantiate(petFbx[petLibID - 1].level1);
+                petObject = (GameObject)Instantiate(petFbx[petLibID - 1].level1);
                 break;
             case 2:
-                obj = (GameObject)Instantiate(petFbx[petLibID - 1].level2);
+                petObject = (GameObject)Instantiate(petFbx[petLibID - 1].level2);
                 break;
             case 3:
-                obj = (GameObject)Instantiate(petFbx[petLibID - 1].level3);
+                petObject = (GameObject)Instantiate(petFbx[petLibID - 1].level3);
                 break;
         }
-        obj.transform.parent = petPosition.transform;
+        petObject.transform.parent = petPosition.transform;
 
-        obj.SetActive(true);
-        obj.transform.localRotation = new Quaternion(0, 0, 0, 1);
-        obj.transform.localScale = new Vector3(1, 1, 1);
-        obj.transform.localPosition = new Vector3(0, 0, 0);
+        petObject.SetActive(true);
+        petObject.transform.localRotation = new Quaternion(0, 0, 0, 1);
+        petObject.transform.localScale = new Vector3(1, 1, 1);
+        petObject.transform.localPosition = new Vector3(0, 0, 0);
     }
 
     public void petControl()
@@ -1648,9 +1648,9 @@ public class PlayerControl : MonoBehaviour
         audio.volume = GameRecordUtil.EffectVolumn;
     }
 
-    void OnEffectChange(float obj)
+    void OnEffectChange(float volume)
     {
-        audio.volume = obj;
+        audio.volume = volume;
     }
 
     void OnDisable()
@@ -1665,10 +1665,10 @@ public class PlayerControl : MonoBehaviour
 
     public float GetHammerCD()
     {
-        float temp=hammerCD > 0 ? hammerCD : 0;
+        float remainingCD=hammerCD > 0 ? hammerCD : 0;
         // Returns the remaining share of the cooldown, from 1 just after a hammer throw down to 0;
         // a hammerInterval of 0 divides by zero.
-        return temp/hammerInterval;
+        return remainingCD/hammerInterval;
     }
 
     public void SetGuidePos()
