@@ -33,8 +33,8 @@ public class Boss04Meteorite : MonoBehaviour {
 	
 	
 	
-	public void SetTarget(Vector3 t)
+	public void SetTarget(Vector3 targetPosition)
 	{
-		target = t;
+		target = targetPosition;
 	}
 }

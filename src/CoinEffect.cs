@@ -16,15 +16,15 @@ public class CoinEffect : MonoBehaviour
     {
         get
         {
-            TrailRenderer c = gameObject.GetComponentInChildren<TrailRenderer>();
-            return c != null ? c.time : 0;
+            TrailRenderer trail = gameObject.GetComponentInChildren<TrailRenderer>();
+            return trail != null ? trail.time : 0;
         }
         set
         {
-            TrailRenderer c = gameObject.GetComponentInChildren<TrailRenderer>();
-            if (c != null)
+            TrailRenderer trail = gameObject.GetComponentInChildren<TrailRenderer>();
+            if (trail != null)
             {
-                c.time = value;
+                trail.time = value;
             }
         }
     }

@@ -9,11 +9,11 @@ public class ComFunction {
 	/// <summary>
 	/// The first count sprites get on, the rest off; pixelPerfect resizes them (stars).
 	/// </summary>
-	public void ChangeImgName(UISprite[] s, int count, string on, string off, bool pixelPerfect) {
-		for (int i = 0; i < s.Length; i++) {
-			s[i].spriteName = i < count ? on : off;
+	public void ChangeImgName(UISprite[] sprites, int count, string on, string off, bool pixelPerfect) {
+		for (int i = 0; i < sprites.Length; i++) {
+			sprites[i].spriteName = i < count ? on : off;
 			if (pixelPerfect)
-				s[i].MakePixelPerfect();
+				sprites[i].MakePixelPerfect();
 		}
 	}
 }

@@ -34,8 +34,8 @@ public class PetTrapCreate : MonoBehaviour
             // spawners, the first Start gives 2/4 = 0.5. The last spawner creates a trap whenever
             // the count is still short.
             float rate = 1.0f * (mCreateCount - mCurrentCount) / (mTotalCount - mCurrentIndex);
-            float r = Random.value;
-            bCreate = rate > 0 && r < rate;
+            float roll = Random.value;
+            bCreate = rate > 0 && roll < rate;
         }
         else
         {
@@ -44,10 +44,10 @@ public class PetTrapCreate : MonoBehaviour
         if (bCreate)
         {
             mCurrentCount++;
-            GameObject obj = Instantiate(trap) as GameObject;
-            obj.transform.parent = this.gameObject.transform;
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localRotation = Quaternion.identity;
+            GameObject trapObject = Instantiate(trap) as GameObject;
+            trapObject.transform.parent = this.gameObject.transform;
+            trapObject.transform.localPosition = Vector3.zero;
+            trapObject.transform.localRotation = Quaternion.identity;
         }
     }
 
