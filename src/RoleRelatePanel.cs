@@ -69,7 +69,7 @@ public class RoleRelatePanel : MonoBehaviour
 	/// Ids of heroes that are still locked, kept free of duplicates by UpdateLockRoles. RandomRole
 	/// picks from it.
 	/// </summary>
-	private List<int> unlockID = new List<int>();
+	private List<int> lockedRoleIds = new List<int>();
 
 	public GameObject[] Roles;
 
@@ -218,18 +218,18 @@ public class RoleRelatePanel : MonoBehaviour
 		this.ToXdGift.transform.parent = this.topRight;
 		this.ToXeGift.transform.parent = this.topRight;
 		this.PetGift.transform.parent = this.topRight;
-		bool flag = true;
+		bool allRolesOpen = true;
 		// Hero 0 is skipped. The all-heroes offer shows while any of ids 1 to Roles.Count-1 has
 		// level below 1.
 		for (int i = 1; i < RoleCreator.Instance.Roles.Count; i++)
 		{
 			if (GameRecordUtil.GetRoleLevel(i) < 1)
 			{
-				flag = false;
+				allRolesOpen = false;
 				break;
 			}
 		}
-		if (!flag)
+		if (!allRolesOpen)
 		{
 			this.ToRoleGift.SetActive(true);
 			if (this.GiftTrans1.childCount == 0)
@@ -365,9 +365,9 @@ public class RoleRelatePanel : MonoBehaviour
 		this.isChangeColor = true;
 		// The chest button shows only for a positive chest count. Zero or a negative stored value
 		// hides it.
-		int @int = GameRecordUtil.GetInt("ChestNum");
+		int chestNum = GameRecordUtil.GetInt("ChestNum");
 		this.OnAdjustBoxPos();
-		if (@int <= 0)
+		if (chestNum <= 0)
 		{
 			this.ToBox.SetActive(false);
 		}
@@ -410,12 +410,12 @@ public class RoleRelatePanel : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = true;
+		bool allRolesOpen = true;
 		for (int i = 1; i < RoleCreator.Instance.Roles.Count; i++)
 		{
 			if (GameRecordUtil.GetRoleLevel(i) < 1)
 			{
-				flag = false;
+				allRolesOpen = false;
 				break;
 			}
 		}
@@ -431,7 +431,7 @@ public class RoleRelatePanel : MonoBehaviour
 			UIManager.instance.ShowPanel("Panel_JijiaGift", 700);
 			LanbeRa.TSingleton<TmpRecordMgr>.Instance.CurrentMission = -1;
 		}
-		else if (!flag && GameDefine.isPopWindows && !LanbeRa.TSingleton<TmpRecordMgr>.Instance.isOverNext)
+		else if (!allRolesOpen && GameDefine.isPopWindows && !LanbeRa.TSingleton<TmpRecordMgr>.Instance.isOverNext)
 		{
 			UIManager.instance.ShowPanel("GiftBagPanel", 0);
 			GiftBagPanel.self.SetGiftType(GiftBagPanel.GiftType.BearAll);
@@ -439,7 +439,7 @@ public class RoleRelatePanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only ids 1 to RoleCount-1 are tracked, so hero 0 never enters unlockID.
+	/// Only ids 1 to RoleCount-1 are tracked, so hero 0 never enters lockedRoleIds.
 	/// </summary>
 	private void UpdateLockRoles()
 	{
@@ -447,14 +447,14 @@ public class RoleRelatePanel : MonoBehaviour
 		{
 			if (!GameRecordUtil.IsRoleOpen(i))
 			{
-				if (!this.unlockID.Contains(i))
+				if (!this.lockedRoleIds.Contains(i))
 				{
-					this.unlockID.Add(i);
+					this.lockedRoleIds.Add(i);
 				}
 			}
 			else
 			{
-				this.unlockID.Remove(i);
+				this.lockedRoleIds.Remove(i);
 			}
 		}
 	}
@@ -485,10 +485,10 @@ public class RoleRelatePanel : MonoBehaviour
 		if (this.AppearConEff.Title != null)
 		{
 			this.AppearConEff.Title.transform.localRotation = Quaternion.Euler(this.AppearEff.Title.from);
-			TweenRotation component = this.AppearConEff.Title.GetComponent<TweenRotation>();
-			if (component != null)
+			TweenRotation titleTween = this.AppearConEff.Title.GetComponent<TweenRotation>();
+			if (titleTween != null)
 			{
-				component.enabled = false;
+				titleTween.enabled = false;
 			}
 		}
 	}
@@ -502,31 +502,31 @@ public class RoleRelatePanel : MonoBehaviour
 	{
 		if (this.AppearConEff.bottom != null && this.AppearEff.bottom.from != this.AppearEff.bottom.to)
 		{
-			TweenPosition tweenPosition = TweenPosition.Begin(this.AppearConEff.bottom, this.AppearEff.outTime1, this.AppearEff.bottom.to);
+			TweenPosition bottomTween = TweenPosition.Begin(this.AppearConEff.bottom, this.AppearEff.outTime1, this.AppearEff.bottom.to);
 			// ResetToBeginning comes before from and to are assigned and PlayForward is called, so
 			// a reused tween restarts from its start position.
-			tweenPosition.ResetToBeginning();
-			tweenPosition.from = this.AppearEff.bottom.from;
-			tweenPosition.to = this.AppearEff.bottom.to;
-			tweenPosition.PlayForward();
+			bottomTween.ResetToBeginning();
+			bottomTween.from = this.AppearEff.bottom.from;
+			bottomTween.to = this.AppearEff.bottom.to;
+			bottomTween.PlayForward();
 		}
 		if (this.AppearConEff.left != null && this.AppearEff.left.from != this.AppearEff.left.to)
 		{
-			TweenPosition tweenPosition2 = TweenPosition.Begin(this.AppearConEff.left, this.AppearEff.outTime1, this.AppearEff.left.to);
-			tweenPosition2.ResetToBeginning();
-			tweenPosition2.from = this.AppearEff.left.from;
-			tweenPosition2.to = this.AppearEff.left.to;
-			tweenPosition2.PlayForward();
+			TweenPosition leftTween = TweenPosition.Begin(this.AppearConEff.left, this.AppearEff.outTime1, this.AppearEff.left.to);
+			leftTween.ResetToBeginning();
+			leftTween.from = this.AppearEff.left.from;
+			leftTween.to = this.AppearEff.left.to;
+			leftTween.PlayForward();
 		}
 		if (this.AppearConEff.right != null && this.AppearEff.right.from != this.AppearEff.right.to)
 		{
-			TweenPosition tweenPosition3 = TweenPosition.Begin(this.AppearConEff.right, this.AppearEff.outTime1, this.AppearEff.right.to);
-			tweenPosition3.ResetToBeginning();
-			tweenPosition3.from = this.AppearEff.right.from;
-			tweenPosition3.to = this.AppearEff.right.to;
-			tweenPosition3.PlayForward();
-			tweenPosition3.eventReceiver = base.gameObject;
-			tweenPosition3.callWhenFinished = "ComeOutEnd1";
+			TweenPosition rightTween = TweenPosition.Begin(this.AppearConEff.right, this.AppearEff.outTime1, this.AppearEff.right.to);
+			rightTween.ResetToBeginning();
+			rightTween.from = this.AppearEff.right.from;
+			rightTween.to = this.AppearEff.right.to;
+			rightTween.PlayForward();
+			rightTween.eventReceiver = base.gameObject;
+			rightTween.callWhenFinished = "ComeOutEnd1";
 		}
 	}
 
@@ -552,20 +552,20 @@ public class RoleRelatePanel : MonoBehaviour
 	{
 		if (this.AppearConEff.Rotate != null && this.AppearEff.Rotate.from != this.AppearEff.Rotate.to)
 		{
-			bool flag = GameRecordUtil.IsRoleOpen(GameRecordUtil.GetInt("RoleID"));
-			GameObject gameObject;
-			if (flag)
+			bool isRoleOpen = GameRecordUtil.IsRoleOpen(GameRecordUtil.GetInt("RoleID"));
+			GameObject rotateWidget;
+			if (isRoleOpen)
 			{
-				gameObject = this.AppearConEff.Rotate[1];
+				rotateWidget = this.AppearConEff.Rotate[1];
 			}
 			else
 			{
-				gameObject = this.AppearConEff.Rotate[0];
+				rotateWidget = this.AppearConEff.Rotate[0];
 			}
-			if (gameObject != null)
+			if (rotateWidget != null)
 			{
-				gameObject.SetActive(true);
-				TweenRotation tweenRotation = TweenRotation.Begin(gameObject, this.AppearEff.outTime3, Quaternion.Euler(this.AppearEff.Rotate.to));
+				rotateWidget.SetActive(true);
+				TweenRotation tweenRotation = TweenRotation.Begin(rotateWidget, this.AppearEff.outTime3, Quaternion.Euler(this.AppearEff.Rotate.to));
 				tweenRotation.ResetToBeginning();
 				tweenRotation.from = this.AppearEff.Rotate.from;
 				tweenRotation.to = this.AppearEff.Rotate.to;
@@ -573,7 +573,7 @@ public class RoleRelatePanel : MonoBehaviour
 				tweenRotation.duration = this.AppearEff.outTime2;
 				tweenRotation.PlayForward();
 				tweenRotation.eventReceiver = base.gameObject;
-				if (flag)
+				if (isRoleOpen)
 				{
 					tweenRotation.callWhenFinished = "ComeOutEnd3_1";
 				}
@@ -636,17 +636,17 @@ public class RoleRelatePanel : MonoBehaviour
 			{
 				return;
 			}
-			GameObject panel = UIManager.instance.GetPanel("Panel_Lottery");
-			GameObject panel2 = UIManager.instance.GetPanel("BoxOpenPanel");
-			GameObject panel3 = UIManager.instance.GetPanel("CurrencyBuyPanel");
-			GameObject panel4 = UIManager.instance.GetPanel("RoleupPanel");
-			GameObject panel5 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
-			GameObject panel6 = UIManager.instance.GetPanel("Panel_SuperGift");
-			GameObject panel7 = UIManager.instance.GetPanel("GiftBagPanel");
-			GameObject panel8 = UIManager.instance.GetPanel("Panel_JijiaGift");
-			GameObject panel9 = UIManager.instance.GetPanel("Panel_DashengGift");
-			GameObject panel10 = UIManager.instance.GetPanel("RoleBuySuggest");
-			if (!((panel != null && panel.activeSelf) || (panel2 != null && panel2.activeSelf) || (panel3 != null && panel3.activeSelf) || (panel4 != null && panel4.activeSelf) || (panel5 != null && panel5.activeSelf) || (panel6 != null && panel6.activeSelf) || (panel7 != null && panel7.activeSelf) || (panel8 != null && panel8.activeSelf) || (panel9 != null && panel9.activeSelf) || (panel10 != null && panel10.activeSelf)))
+			GameObject lotteryPanel = UIManager.instance.GetPanel("Panel_Lottery");
+			GameObject boxOpenPanel = UIManager.instance.GetPanel("BoxOpenPanel");
+			GameObject currencyBuyPanel = UIManager.instance.GetPanel("CurrencyBuyPanel");
+			GameObject roleupPanel = UIManager.instance.GetPanel("RoleupPanel");
+			GameObject currencyBuyPanel2 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
+			GameObject superGiftPanel = UIManager.instance.GetPanel("Panel_SuperGift");
+			GameObject giftBagPanel = UIManager.instance.GetPanel("GiftBagPanel");
+			GameObject jijiaGiftPanel = UIManager.instance.GetPanel("Panel_JijiaGift");
+			GameObject dashengGiftPanel = UIManager.instance.GetPanel("Panel_DashengGift");
+			GameObject roleBuySuggestPanel = UIManager.instance.GetPanel("RoleBuySuggest");
+			if (!((lotteryPanel != null && lotteryPanel.activeSelf) || (boxOpenPanel != null && boxOpenPanel.activeSelf) || (currencyBuyPanel != null && currencyBuyPanel.activeSelf) || (roleupPanel != null && roleupPanel.activeSelf) || (currencyBuyPanel2 != null && currencyBuyPanel2.activeSelf) || (superGiftPanel != null && superGiftPanel.activeSelf) || (giftBagPanel != null && giftBagPanel.activeSelf) || (jijiaGiftPanel != null && jijiaGiftPanel.activeSelf) || (dashengGiftPanel != null && dashengGiftPanel.activeSelf) || (roleBuySuggestPanel != null && roleBuySuggestPanel.activeSelf)))
 			{
 				PublicMenuPanel.self.OnBack();
 				return;
@@ -676,19 +676,19 @@ public class RoleRelatePanel : MonoBehaviour
 			}
 			if (Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-				GameObject panel = UIManager.instance.GetPanel("Panel_Lottery");
-				GameObject panel2 = UIManager.instance.GetPanel("BoxOpenPanel");
-				GameObject panel3 = UIManager.instance.GetPanel("CurrencyBuyPanel");
-				GameObject panel4 = UIManager.instance.GetPanel("RoleupPanel");
-				GameObject panel5 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
-				GameObject panel6 = UIManager.instance.GetPanel("Panel_SuperGift");
-				GameObject panel7 = UIManager.instance.GetPanel("GiftBagPanel");
-				GameObject panel8 = UIManager.instance.GetPanel("RoleBuySuggest");
-				GameObject panel9 = UIManager.instance.GetPanel("Panel_DashengGift");
-				GameObject panel10 = UIManager.instance.GetPanel("Panel_JijiaGift");
+				GameObject lotteryPanel = UIManager.instance.GetPanel("Panel_Lottery");
+				GameObject boxOpenPanel = UIManager.instance.GetPanel("BoxOpenPanel");
+				GameObject currencyBuyPanel = UIManager.instance.GetPanel("CurrencyBuyPanel");
+				GameObject roleupPanel = UIManager.instance.GetPanel("RoleupPanel");
+				GameObject currencyBuyPanel2 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
+				GameObject superGiftPanel = UIManager.instance.GetPanel("Panel_SuperGift");
+				GameObject giftBagPanel = UIManager.instance.GetPanel("GiftBagPanel");
+				GameObject roleBuySuggestPanel = UIManager.instance.GetPanel("RoleBuySuggest");
+				GameObject dashengGiftPanel = UIManager.instance.GetPanel("Panel_DashengGift");
+				GameObject jijiaGiftPanel = UIManager.instance.GetPanel("Panel_JijiaGift");
 				// While an overlay is open, first is left unchanged, which keeps touches on the
 				// overlay from starting a swipe.
-				if ((panel != null && panel.activeSelf) || (panel2 != null && panel2.activeSelf) || (panel3 != null && panel3.activeSelf) || (panel4 != null && panel4.activeSelf) || (panel5 != null && panel5.activeSelf) || (panel6 != null && panel6.activeSelf) || (panel7 != null && panel7.activeSelf) || (panel8 != null && panel8.activeSelf) || (panel9 != null && panel9.activeSelf) || (panel10 != null && panel10.activeSelf))
+				if ((lotteryPanel != null && lotteryPanel.activeSelf) || (boxOpenPanel != null && boxOpenPanel.activeSelf) || (currencyBuyPanel != null && currencyBuyPanel.activeSelf) || (roleupPanel != null && roleupPanel.activeSelf) || (currencyBuyPanel2 != null && currencyBuyPanel2.activeSelf) || (superGiftPanel != null && superGiftPanel.activeSelf) || (giftBagPanel != null && giftBagPanel.activeSelf) || (roleBuySuggestPanel != null && roleBuySuggestPanel.activeSelf) || (dashengGiftPanel != null && dashengGiftPanel.activeSelf) || (jijiaGiftPanel != null && jijiaGiftPanel.activeSelf))
 				{
 					UnityEngine.Debug.Log(string.Empty);
 				}
@@ -703,17 +703,17 @@ public class RoleRelatePanel : MonoBehaviour
 			}
 			else if (Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
-				GameObject panel11 = UIManager.instance.GetPanel("Panel_Lottery");
-				GameObject panel12 = UIManager.instance.GetPanel("BoxOpenPanel");
-				GameObject panel13 = UIManager.instance.GetPanel("CurrencyBuyPanel");
-				GameObject panel14 = UIManager.instance.GetPanel("RoleupPanel");
-				GameObject panel15 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
-				GameObject panel16 = UIManager.instance.GetPanel("Panel_SuperGift");
-				GameObject panel17 = UIManager.instance.GetPanel("GiftBagPanel");
-				GameObject panel18 = UIManager.instance.GetPanel("RoleBuySuggest");
-				GameObject panel19 = UIManager.instance.GetPanel("Panel_DashengGift");
-				GameObject panel20 = UIManager.instance.GetPanel("Panel_JijiaGift");
-				if ((panel11 != null && panel11.activeSelf) || (panel12 != null && panel12.activeSelf) || (panel13 != null && panel13.activeSelf) || (panel14 != null && panel14.activeSelf) || (panel15 != null && panel15.activeSelf) || (panel16 != null && panel16.activeSelf) || (panel17 != null && panel17.activeSelf) || (panel18 != null && panel18.activeSelf) || (panel19 != null && panel19.activeSelf) || (panel20 != null && panel20.activeSelf))
+				GameObject lotteryPanel = UIManager.instance.GetPanel("Panel_Lottery");
+				GameObject boxOpenPanel = UIManager.instance.GetPanel("BoxOpenPanel");
+				GameObject currencyBuyPanel = UIManager.instance.GetPanel("CurrencyBuyPanel");
+				GameObject roleupPanel = UIManager.instance.GetPanel("RoleupPanel");
+				GameObject currencyBuyPanel2 = UIManager.instance.GetPanel("CurrencyBuyPanel_2");
+				GameObject superGiftPanel = UIManager.instance.GetPanel("Panel_SuperGift");
+				GameObject giftBagPanel = UIManager.instance.GetPanel("GiftBagPanel");
+				GameObject roleBuySuggestPanel = UIManager.instance.GetPanel("RoleBuySuggest");
+				GameObject dashengGiftPanel = UIManager.instance.GetPanel("Panel_DashengGift");
+				GameObject jijiaGiftPanel = UIManager.instance.GetPanel("Panel_JijiaGift");
+				if ((lotteryPanel != null && lotteryPanel.activeSelf) || (boxOpenPanel != null && boxOpenPanel.activeSelf) || (currencyBuyPanel != null && currencyBuyPanel.activeSelf) || (roleupPanel != null && roleupPanel.activeSelf) || (currencyBuyPanel2 != null && currencyBuyPanel2.activeSelf) || (superGiftPanel != null && superGiftPanel.activeSelf) || (giftBagPanel != null && giftBagPanel.activeSelf) || (roleBuySuggestPanel != null && roleBuySuggestPanel.activeSelf) || (dashengGiftPanel != null && dashengGiftPanel.activeSelf) || (jijiaGiftPanel != null && jijiaGiftPanel.activeSelf))
 				{
 					this.first = this.DefaultCenterPoint;
 					this.second = this.DefaultCenterPoint;
@@ -721,13 +721,13 @@ public class RoleRelatePanel : MonoBehaviour
 				else
 				{
 					this.lastDeltaPos = this.second - this.first;
-					float num = this.second.y / (float)Screen.height;
-					float num2 = this.first.y / (float)Screen.height;
+					float secondHeightRatio = this.second.y / Screen.height;
+					float firstHeightRatio = this.first.y / Screen.height;
 					// Both ends must lie between 30% and 85% of the screen height, and the
 					// horizontal travel must exceed 20 px. For example, on a 1000 px tall screen a
 					// swipe from y=400 to y=500 over 50 px counts, while one starting at y=900
 					// does not.
-					if (num <= 0.85f && num >= 0.3f && num2 <= 0.85f && num2 >= 0.3f && Mathf.Abs(this.lastDeltaPos.x) > 20f)
+					if (secondHeightRatio <= 0.85f && secondHeightRatio >= 0.3f && firstHeightRatio <= 0.85f && firstHeightRatio >= 0.3f && Mathf.Abs(this.lastDeltaPos.x) > 20f)
 					{
 						// A swipe toward smaller x calls OnRightClick, which steps to the previous
 						// id. A swipe toward larger x steps to the next id.
@@ -903,12 +903,12 @@ public class RoleRelatePanel : MonoBehaviour
 	/// <summary>
 	/// level is 0-based, so config row level+1 is read. For example, level 0 reads row 1.
 	/// </summary>
-	public void UpdateChangeData(int roleID, int level)
+	public void UpdateChangeData(int roleIndex, int level)
 	{
 		HeroLevelConfig heroLevelConfig = ConfigManager.Instance.GetHeroLevelConfig(level + 1);
-		if (this.RoleName != null && this.RoleName.Length > roleID)
+		if (this.RoleName != null && this.RoleName.Length > roleIndex)
 		{
-			this.RoleNameLabel.text = this.RoleName[roleID];
+			this.RoleNameLabel.text = this.RoleName[roleIndex];
 		}
 		if (heroLevelConfig != null)
 		{
@@ -922,8 +922,7 @@ public class RoleRelatePanel : MonoBehaviour
 				this.levelshow.text = "Lv" + heroLevelConfig.level;
 				level = ConfigManager.Instance.RoleMaxLevel - 1;
 				this.paybtns.BuyRole.gameObject.SetActive(false);
-				string text = "x" + heroLevelConfig.level;
-				this.curLevel.text = text;
+				this.curLevel.text = "x" + heroLevelConfig.level;
 				this.curLife.text = "x" + heroLevelConfig.life;
 				this.curBullet.text = "x" + heroLevelConfig.bulletSize;
 				if (!this.paybtns.LevelAdd.gameObject.activeSelf)
@@ -944,8 +943,7 @@ public class RoleRelatePanel : MonoBehaviour
 				// Remaining levels to maximum. For example, with a maximum of 10 and a current
 				// level of 3, it shows 7.
 				this.Morelevel.text = string.Empty + (ConfigManager.Instance.RoleMaxLevel - heroLevelConfig.level);
-				string text2 = "x" + heroLevelConfig.level;
-				this.curLevel.text = text2;
+				this.curLevel.text = "x" + heroLevelConfig.level;
 				this.curLife.text = "x" + heroLevelConfig.life;
 				this.curBullet.text = "x" + heroLevelConfig.bulletSize;
 				if (!this.paybtns.LevelAdd.gameObject.activeSelf)
@@ -1084,42 +1082,42 @@ public class RoleRelatePanel : MonoBehaviour
 
 	/// <summary>
 	/// Heroes 4 and 8 take precedence. If both are locked, each is picked with a 50% chance. Only
-	/// when both are open is a random id drawn from unlockID, and an empty list leaves the
+	/// when both are open is a random id drawn from lockedRoleIds, and an empty list leaves the
 	/// selection unchanged.
 	/// </summary>
 	private void RandomRole()
 	{
-		bool flag = GameRecordUtil.IsRoleOpen(4);
-		bool flag2 = GameRecordUtil.IsRoleOpen(8);
-		int num = 0;
-		if (!flag && !flag2)
+		bool isRole4Open = GameRecordUtil.IsRoleOpen(4);
+		bool isRole8Open = GameRecordUtil.IsRoleOpen(8);
+		int nextRoleId = 0;
+		if (!isRole4Open && !isRole8Open)
 		{
 			if (UnityEngine.Random.Range(0, 100) < 50)
 			{
-				num = 4;
+				nextRoleId = 4;
 			}
 			else
 			{
-				num = 8;
+				nextRoleId = 8;
 			}
 		}
-		else if (!flag)
+		else if (!isRole4Open)
 		{
-			num = 4;
+			nextRoleId = 4;
 		}
-		else if (!flag2)
+		else if (!isRole8Open)
 		{
-			num = 8;
+			nextRoleId = 8;
 		}
 		else
 		{
-			if (this.unlockID.Count <= 0)
+			if (this.lockedRoleIds.Count <= 0)
 			{
 				return;
 			}
-			num = this.unlockID[UnityEngine.Random.Range(0, this.unlockID.Count)];
+			nextRoleId = this.lockedRoleIds[UnityEngine.Random.Range(0, this.lockedRoleIds.Count)];
 		}
-		this.ChangeCurRoleById(num);
+		this.ChangeCurRoleById(nextRoleId);
 	}
 
 	public void ChangeCurRoleById(int roleId)
@@ -1141,15 +1139,15 @@ public class RoleRelatePanel : MonoBehaviour
 		{
 			this.animators[this.roleIndex].SetBool(this.comeinFirst[this.roleIndex], false);
 		}
-		int num = GameRecordUtil.GetInt("RoleID");
-		num++;
+		int nextRoleId = GameRecordUtil.GetInt("RoleID");
+		nextRoleId++;
 		// The id wraps from Roles.Count back to 1. OnRightClick wraps from 1 to Roles.Count.
-		if (num > RoleCreator.Instance.Roles.Count)
+		if (nextRoleId > RoleCreator.Instance.Roles.Count)
 		{
-			num = 1;
+			nextRoleId = 1;
 		}
-		GameRecordUtil.SetInt("RoleID", num);
-		this.roleIndex = num - 1;
+		GameRecordUtil.SetInt("RoleID", nextRoleId);
+		this.roleIndex = nextRoleId - 1;
 		RoleCreator.Instance.updateRolePos(false);
 		this.UpdateAll();
 		musicManager.self.onChoseRole();
@@ -1161,14 +1159,14 @@ public class RoleRelatePanel : MonoBehaviour
 		{
 			this.animators[this.roleIndex].SetBool(this.comeinFirst[this.roleIndex], false);
 		}
-		int num = GameRecordUtil.GetInt("RoleID");
-		num--;
-		if (num < 1)
+		int nextRoleId = GameRecordUtil.GetInt("RoleID");
+		nextRoleId--;
+		if (nextRoleId < 1)
 		{
-			num = RoleCreator.Instance.Roles.Count;
+			nextRoleId = RoleCreator.Instance.Roles.Count;
 		}
-		GameRecordUtil.SetInt("RoleID", num);
-		this.roleIndex = num - 1;
+		GameRecordUtil.SetInt("RoleID", nextRoleId);
+		this.roleIndex = nextRoleId - 1;
 		RoleCreator.Instance.updateRolePos(true);
 		this.UpdateAll();
 		// The selection sound is not played while the logo or loading panel is active.
