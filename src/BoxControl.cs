@@ -7,15 +7,15 @@ public class BoxControl : MonoBehaviour {
 
     private GameObject BoxEff;
     private Animator animators;
-    private int animsParam;
-    private int animsParam1;
+    private int openingParam;
+    private int closeParam;
     public GameObject GiftParent;
     private Vector3 giftPos;
     public GameObject[] GiftsItem;
     public AudioClip boxOpen;
     private LotteryAward[] awardItems;
     private int targetAward;
-    private int[] parent;
+    private int[] slotAwards;
     public int BoxOpenCount = 0;
 
     /// <summary>
@@ -29,7 +29,7 @@ public class BoxControl : MonoBehaviour {
     private string[] awards = new string[] { 2 + "-" + 50, 2 + "-" + 100 , 1 + "-" + 2, 3 + "-" + 1, 11 + "-" + 1,12 + "-" + 1, 13 + "-" + 1 };
 	void Start () {
         initData();
-        parent = new int[GiftsItem.Length];
+        slotAwards = new int[GiftsItem.Length];
         giftPos = GiftParent.transform.localPosition;
 
         DataInit2();
@@ -85,9 +85,9 @@ public class BoxControl : MonoBehaviour {
         {
             // Set to -1 before drawing so a slot holds a valid prize index only once one has been
             // picked.
-            parent[i] = -1;
+            slotAwards[i] = -1;
             CalculateAward();
-            parent[i] = targetAward;
+            slotAwards[i] = targetAward;
             Vector3 pos = GiftsItem[i].transform.localPosition;
             UISprite icon = GiftsItem[i].transform.GetComponent<UISprite>();
             if (length == 3)
@@ -123,7 +123,7 @@ public class BoxControl : MonoBehaviour {
         // Unused slots are marked -1 so BoxClose grants nothing for them.
         for (int i = length; i < GiftsItem.Length; i++)
         {
-            parent[i] = -1;
+            slotAwards[i] = -1;
             GiftsItem[i].SetActive(false);
         }
     }
@@ -147,16 +147,16 @@ public class BoxControl : MonoBehaviour {
         targetAward = i;
     }
 
-    public void SetAni(GameObject obj,Animator anim,int temp,int close) {
-        BoxEff = obj;
+    public void SetAni(GameObject boxEff,Animator anim,int opening,int close) {
+        BoxEff = boxEff;
         animators = anim;
-        animsParam = temp;
-        animsParam1 = close;
+        openingParam = opening;
+        closeParam = close;
     }
 
     public void BoxOpenEff() {    
         NGUITools.PlaySound(boxOpen, GameRecordUtil.EffectVolumn);
-        animators.SetBool(animsParam, false);
+        animators.SetBool(openingParam, false);
         BoxEff.SetActive(true);
     }
 
@@ -181,9 +181,9 @@ public class BoxControl : MonoBehaviour {
             for (int i = 0; i < GiftsItem.Length; i++)
             {
                 // Only slots with a drawn prize (index >= 0) are granted.
-                if (parent[i] > -1)
+                if (slotAwards[i] > -1)
                 {
-                    LotteryAward award = awardItems[parent[i]];
+                    LotteryAward award = awardItems[slotAwards[i]];
                     LTItem item = LanbeRa.TSingleton<ItemManager>.Instance.GetItem(award.itemId);
                     item.AddCount(award.count);
                 }
@@ -193,7 +193,7 @@ public class BoxControl : MonoBehaviour {
             if (UIManager.instance.IsPanelActive("PublicMenuPanel"))
 	            PublicMenuPanel.self.UpdateCurrencyCount();
         }
-        animators.SetBool(animsParam1, true);
+        animators.SetBool(closeParam, true);
         BoxEff.SetActive(false);
         GameObject boxPan = UIManager.instance.GetPanel("BoxOpenPanel");
         if(boxPan != null && boxPan.activeSelf){
@@ -214,8 +214,8 @@ public class BoxControl : MonoBehaviour {
 		// Draws and lays out the next set of prizes straight away, ready for the next opening.
 		DataInit2();
     }
-    public void setBoxCount(int num)
+    public void setBoxCount(int count)
     {
-        BoxOpenCount = num;
+        BoxOpenCount = count;
     }
 }
