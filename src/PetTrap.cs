@@ -32,16 +32,16 @@ public class PetTrap : MonoBehaviour {
             PetID = ids[Random.Range(0, ids.Count)];
             config = ConfigManager.Instance.GetPetConfig(PetID, 3);
         }
-        GameObject obj = Instantiate(Resources.Load("prefab/pet/" + config.model, typeof(GameObject))) as GameObject;
-        obj.transform.parent = animal.transform;
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localRotation = Quaternion.identity;
+        GameObject petModel = Instantiate(Resources.Load("prefab/pet/" + config.model, typeof(GameObject))) as GameObject;
+        petModel.transform.parent = animal.transform;
+        petModel.transform.localPosition = Vector3.zero;
+        petModel.transform.localRotation = Quaternion.identity;
 
         // Uses the highest levelN child that exists, checking 3 down to 1. If none exists,
         // animObject stays null.
         for (int i = 3; i >= 1; i--)
         {
-            Transform level = obj.transform.FindChild("level" + i);
+            Transform level = petModel.transform.FindChild("level" + i);
             if (level != null)
             {
                 level.gameObject.SetActive(true);
