@@ -29,9 +29,9 @@ public class MusicManager : MonoBehaviour
         }
     }
 
-    void OnMusicChange(float obj)
+    void OnMusicChange(float volume)
     {
-        audio.volume = obj;
+        audio.volume = volume;
     }
 
     void OnDisable()

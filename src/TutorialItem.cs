@@ -25,8 +25,8 @@ public class TutorialItem : MonoBehaviour {
 		transform.position = uiPos;
 	}
 
-	public void SetTarget(Transform _t) {
-		target = _t;
+	public void SetTarget(Transform newTarget) {
+		target = newTarget;
 	}
 
 	public void Close() {
