@@ -7,8 +7,7 @@ using UnityEngine;
 public class StrongerTipsPanel : MonoBehaviour {
 	public void OnUpdate() {
 		musicManager.self.onClickBtn();
-		GameObject obj = UIManager.instance.ShowPanel("RoleupPanel", 600);
-		obj.GetComponent<DieUpdatePanel>().preWindow = gameObject;
+		UIManager.instance.ShowPanel("RoleupPanel", 600).GetComponent<DieUpdatePanel>().preWindow = gameObject;
 		gameObject.SetActive(false);
 	}
 	public void OnClose() {
