@@ -593,7 +593,7 @@ public class BossBase : MonoBehaviour
             return;
         }
 
-        BossMonster bM = monsters[UnityEngine.Random.Range(0, monsters.Length)];
+        BossMonster bossMonster = monsters[UnityEngine.Random.Range(0, monsters.Length)];
         int index = UnityEngine.Random.Range(0, generateTrans.Length);
         // With more than one spawn point, the one nearest the player is never used. With exactly
         // one point, it is always used.
@@ -615,9 +615,9 @@ public class BossBase : MonoBehaviour
                 index = UnityEngine.Random.Range(0, generateTrans.Length);
             }
         }
-        GameObject go = (GameObject)GameObject.Instantiate(bM.obj, generateTrans[index].position, bM.obj.transform.rotation);
+        GameObject go = (GameObject)GameObject.Instantiate(bossMonster.obj, generateTrans[index].position, bossMonster.obj.transform.rotation);
         go.SetActive(true);
-        go.GetComponent<Monster>().SetHp(bM.hp);
+        go.GetComponent<Monster>().SetHp(bossMonster.hp);
         // Spawned minions are launched upward.
         go.rigidbody.velocity = Vector3.up * jumpForce;
         generatedMonsters.Add(go);
@@ -632,8 +632,8 @@ public class BossBase : MonoBehaviour
         }
 
         GameObject go = UIManager.instance.ShowPanel("boss_UI");
-        BossPanel hp = go.GetComponent<BossPanel>();
-        hp.UpdateHP(att.hp);
+        BossPanel bossPanel = go.GetComponent<BossPanel>();
+        bossPanel.UpdateHP(att.hp);
     }
 
     public void CameraLock()
