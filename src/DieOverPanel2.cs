@@ -203,8 +203,8 @@ public class DieOverPanel2 : MonoBehaviour
     {
         if (updateLab.text.Contains("升级"))
         {
-            GameObject obj = UIManager.instance.ShowPanel("RoleupPanel", 600);
-            obj.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
+            GameObject roleupPanel = UIManager.instance.ShowPanel("RoleupPanel", 600);
+            roleupPanel.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
             this.gameObject.SetActive(false);
         }
         else if (!AldeniaSDK.Instance.IsDianXin())
@@ -216,8 +216,8 @@ public class DieOverPanel2 : MonoBehaviour
             int roleID = GameRecordUtil.GetInt("RoleID");
             if (GameRecordUtil.GetRoleLevel(roleID) < ConfigManager.Instance.RoleMaxLevel)
             {
-                GameObject obj = UIManager.instance.ShowPanel("RoleupPanel", 500);
-                obj.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
+                GameObject roleupPanel = UIManager.instance.ShowPanel("RoleupPanel", 500);
+                roleupPanel.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
                 return;
             }
             int petNum = Pet_Manager.GetPetUnlockNum();
@@ -234,8 +234,8 @@ public class DieOverPanel2 : MonoBehaviour
                     }
                     else
                     {
-                        GameObject obj = UIManager.instance.ShowPanel("PetBuyPanel", 600);
-                        obj.GetComponent<petupdatepanel>().preWindow = this.gameObject;
+                        GameObject petBuyPanel = UIManager.instance.ShowPanel("PetBuyPanel", 600);
+                        petBuyPanel.GetComponent<petupdatepanel>().preWindow = this.gameObject;
                     }
 
                     return;
@@ -244,8 +244,8 @@ public class DieOverPanel2 : MonoBehaviour
 
             if (petNum < (int)GameDefine.StrongerType.all)
             {
-                GameObject obj = UIManager.instance.ShowPanel("PetBuyPanel", 600);
-                obj.GetComponent<petupdatepanel>().preWindow = this.gameObject;
+                GameObject petBuyPanel = UIManager.instance.ShowPanel("PetBuyPanel", 600);
+                petBuyPanel.GetComponent<petupdatepanel>().preWindow = this.gameObject;
                 return;
             }
 
