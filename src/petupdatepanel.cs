@@ -29,7 +29,7 @@ public class petupdatepanel : MonoBehaviour {
 	
 	private GameObject pet;
 	
-	private StrongerChoosePanel sc;
+	private StrongerChoosePanel strongerChoosePanel;
 
 	public int petShowIndex=0;
 	private int curShowIndex;
@@ -55,7 +55,7 @@ public class petupdatepanel : MonoBehaviour {
 		GameObject panel= UIManager.instance.GetPanel("StrongerChoosePanel2");
 		if(panel!=null)
 		{
-		sc = panel.GetComponent<StrongerChoosePanel>();
+		strongerChoosePanel = panel.GetComponent<StrongerChoosePanel>();
 		}
 		updateUI();
 		updateText();
@@ -192,10 +192,10 @@ public class petupdatepanel : MonoBehaviour {
 		}
 		
 		pet.SetActive(true);
-		GameObject go=GameObject.FindGameObjectWithTag("PetEffect");
-		if(go!=null)
+		GameObject petEffect=GameObject.FindGameObjectWithTag("PetEffect");
+		if(petEffect!=null)
 		{
-			go.SetActive(false);
+			petEffect.SetActive(false);
 		}
 		
 		curShowIndex=data.petId;
