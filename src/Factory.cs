@@ -17,8 +17,7 @@ public class Factory : MonoBehaviour {
 		get{
 			// Creates a host GameObject on first access, so callers never get null.
 			if(self == null){
-				GameObject obj = new GameObject("Factory");
-				self = obj.AddComponent<Factory>();
+				self = new GameObject("Factory").AddComponent<Factory>();
 			}
 			return self;
 		}

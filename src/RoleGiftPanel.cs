@@ -38,8 +38,7 @@ public class RoleGiftPanel : MonoBehaviour {
             animator = roleXE_JJ.GetComponentInChildren<Animator>();
         }
 
-        int param = Animator.StringToHash("comein");
-        animator.SetBool(param, true);
+        animator.SetBool(Animator.StringToHash("comein"), true);
 
         // comein is held true briefly so the animator sees it as a one-shot trigger.
         Invoke("HideComeIn", 0.1f);
@@ -47,8 +46,7 @@ public class RoleGiftPanel : MonoBehaviour {
 
     private void HideComeIn()
     {
-        int param = Animator.StringToHash("comein");
-        animator.SetBool(param, false);
+        animator.SetBool(Animator.StringToHash("comein"), false);
     }
 
 
