@@ -24,11 +24,11 @@ public static class Pet_Manager
 
     public static int GetPetUnlockNum()
     {
-        int n = 0;
+        int unlockNum = 0;
         for (int i = 1; i <= (int)GameDefine.StrongerType.all; i++)
             if (GetPetLevel(i) > 0)
-                n++;
-        return n;
+                unlockNum++;
+        return unlockNum;
     }
 
     public static int GetCurPet()

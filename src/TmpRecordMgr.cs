@@ -22,8 +22,8 @@ public class TmpRecordMgr : LanbeRa.TSingleton<TmpRecordMgr>
 
     public void AddCostItem(int itemId, int count)
     {
-        int n;
-        costItems.TryGetValue(itemId, out n);
-        costItems[itemId] = n + count;
+        int usedCount;
+        costItems.TryGetValue(itemId, out usedCount);
+        costItems[itemId] = usedCount + count;
     }
 }
