@@ -222,9 +222,9 @@ public class RoleChangeList
         {
             if (idList == null)
                 return null;
-            string[] str = idList.Split('_');
+            string[] pieces = idList.Split('_');
             List<int> list = new List<int>();
-            foreach (var s in str)
+            foreach (var s in pieces)
             {
 
                 list.Add(int.Parse(s));
@@ -254,8 +254,7 @@ public class BossTalk
         {
             if (bossString!=string.Empty )//Dialogue
             {
-                string[] strs = bossString.Split('_');
-                return strs;
+                return bossString.Split('_');
             }
             return null;
         }
@@ -266,8 +265,7 @@ public class BossTalk
         {
             if (playerString!=string.Empty )//Dialogue
             {
-                string[] strs = playerString.Split('_');
-                return strs;
+                return playerString.Split('_');
             }
             return null;
         }
@@ -503,13 +501,13 @@ public class ConfigManager : MonoBehaviour
         List<LotteryData> list = new List<LotteryData>();
         // Expects lottery Ids to run from 1 to Count with no gaps. A missing Id throws
         // KeyNotFoundException, and Ids above Count are never read.
-        for (int g = 1; g <= lotteryConfigDict.Count ; g++)
+        for (int id = 1; id <= lotteryConfigDict.Count ; id++)
         {
-            if (lotteryConfigDict[g].prop == (int)type)
+            if (lotteryConfigDict[id].prop == (int)type)
             {
-                if (list.Contains(lotteryConfigDict[g]))
+                if (list.Contains(lotteryConfigDict[id]))
                     continue;
-                list.Add(lotteryConfigDict[g]);
+                list.Add(lotteryConfigDict[id]);
             }
         }
         return list;
@@ -521,8 +519,7 @@ public class ConfigManager : MonoBehaviour
     }
     public HeroData GetHeroConfig(int id)
     {
-        HeroData data = heroConfigDict.ContainsKey(id) ? heroConfigDict[id] : null;
-        return data;
+        return heroConfigDict.ContainsKey(id) ? heroConfigDict[id] : null;
     }
 
     /// <summary>
@@ -558,14 +555,12 @@ public class ConfigManager : MonoBehaviour
     /// <returns></returns>  
     public HeroLevelConfig GetHeroLevelConfig(int level)
     {
-        HeroLevelConfig data = heroLevelConfigDict.ContainsKey(level) ? heroLevelConfigDict[level] : null;
-        return data;
+        return heroLevelConfigDict.ContainsKey(level) ? heroLevelConfigDict[level] : null;
     }
 
     public ToolsData GetGoodsConfig(int id)
     {
-        ToolsData data = goodsConfigDict.ContainsKey(id) ? goodsConfigDict[id] : null;
-        return data;
+        return goodsConfigDict.ContainsKey(id) ? goodsConfigDict[id] : null;
     }
 
     /// <summary>
@@ -574,14 +569,12 @@ public class ConfigManager : MonoBehaviour
     /// </summary>
     public List<ToolsData> GetGoodsList()
     {
-        List<ToolsData> list = new List<ToolsData>(goodsConfigDict.Values);
-        return list;
+        return new List<ToolsData>(goodsConfigDict.Values);
     }
 
     public List<SuggestsConfig> GetSuggestGoodsList()
     {
-        List<SuggestsConfig> list = new List<SuggestsConfig>(suggestsConfigDict.Values);
-        return list;
+        return new List<SuggestsConfig>(suggestsConfigDict.Values);
     }
 
     /// <summary>
@@ -601,8 +594,7 @@ public class ConfigManager : MonoBehaviour
 
     public LevelData GetLevelConfig(int missionId)
     {
-        LevelData data = levelConfigDict.ContainsKey(missionId) ? levelConfigDict[missionId] : null;
-        return data;
+        return levelConfigDict.ContainsKey(missionId) ? levelConfigDict[missionId] : null;
     }
 
     /// <summary>
@@ -684,11 +676,11 @@ public class ConfigManager : MonoBehaviour
 
     public List<int> GetRoleChangeList(int id)
     {
-        // On a miss, TryGetValue overwrites temp with null, so the new instance is dropped and the
-        // result is null.
-        RoleChangeList temp = new RoleChangeList();
-        roleChangeList.TryGetValue(id, out temp);
-        return temp != null ? temp.idLists : null;
+        // On a miss, TryGetValue overwrites changeList with null, so the new instance is dropped and
+        // the result is null.
+        RoleChangeList changeList = new RoleChangeList();
+        roleChangeList.TryGetValue(id, out changeList);
+        return changeList != null ? changeList.idLists : null;
     }
 
     public BossTalk GetBossTalkData(int  id)
