@@ -221,10 +221,9 @@ public class OpeningScene : MonoBehaviour {
             canLoading = true;
             if (www.error == null && www.text != null)
             {
-                string str1 = www.text;
                 // Skips the first two characters of the reply and parses the rest as milliseconds
                 // since 1970. A parse error throws, so the panel is not shown.
-                string time = str1.Substring(2);
+                string time = www.text.Substring(2);
                 System.DateTime dtStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
                 long lTime = long.Parse(time);
                 // The milliseconds are added to the local epoch.
@@ -297,8 +296,7 @@ public class OpeningScene : MonoBehaviour {
     {
         Regex reg = new Regex(regex);
         // Throws when there is no match, because index 0 is read directly.
-        var result = reg.Matches(html)[0].Value;
-        return result;
+        return reg.Matches(html)[0].Value;
     }
 	
 	public void OnAction(){
