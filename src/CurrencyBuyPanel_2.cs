@@ -57,9 +57,9 @@ public class CurrencyBuyPanel_2 : MonoBehaviour {
 		EffectObjDiam.SetActive(false);
 
 		bool isDiam = currType == UICurrencyType.Diamond;
-      string name  = isDiam? "7":"8";
+      string iconName  = isDiam? "7":"8";
         bool ismagent = currType == UICurrencyType.Tools2_Magnet;
-        name = ismagent ? "citie-icon" : name;
+        iconName = ismagent ? "citie-icon" : iconName;
         if (ismagent) {
             magnentObj.SetActive(true);
             CurrencyIcon2.gameObject.SetActive(false);
@@ -70,9 +70,9 @@ public class CurrencyBuyPanel_2 : MonoBehaviour {
         }
         
 		// The sprites are only reset when the name changes, which avoids resizing them again.
-		if(!CurrencyIcon1.spriteName.Equals(name)){
-			CurrencyIcon1.spriteName = name;
-			CurrencyIcon2.spriteName = name;
+		if(!CurrencyIcon1.spriteName.Equals(iconName)){
+			CurrencyIcon1.spriteName = iconName;
+			CurrencyIcon2.spriteName = iconName;
 			CurrencyIcon2.MakePixelPerfect();
 			CurrencyIcon1.MakePixelPerfect();
 		}
