@@ -11,16 +11,15 @@ public class InitPlayer : MonoBehaviour
 	{
 		// Requires an object named "Player" in the scene; the new player takes its position,
 		// rotation and parent, and the old one is destroyed at the end.
-		GameObject oldPrefab = GameObject.Find ("Player");
-        Vector3 pos = oldPrefab.transform.position;
-        Quaternion rotation = oldPrefab.transform.rotation;
-	    Transform parent = oldPrefab.transform.parent;
+		GameObject oldPlayer = GameObject.Find ("Player");
+        Vector3 pos = oldPlayer.transform.position;
+        Quaternion rotation = oldPlayer.transform.rotation;
+	    Transform parent = oldPlayer.transform.parent;
 
 
         int playerId = GameRecordUtil.GetInt("RoleID");
         HeroData heroData = ConfigManager.Instance.GetHeroConfig(playerId);
-        string prefab = "prefab/chr/" + heroData.prefab;
-        curPlayer = Instantiate(Resources.Load(prefab, typeof(GameObject)), pos,
+        curPlayer = Instantiate(Resources.Load("prefab/chr/" + heroData.prefab, typeof(GameObject)), pos,
                                           rotation) as GameObject;
         curPlayer.SetActive(true);
 		curPlayer.transform.parent = parent;
@@ -49,7 +48,7 @@ public class InitPlayer : MonoBehaviour
 		
         // The camera is retargeted before the old player is destroyed.
         CameraControl.self.SetTarget(curPlayer);
-		Destroy(oldPrefab);
+		Destroy(oldPlayer);
 	}
 
     public static void ChangeRole(int roleId)
