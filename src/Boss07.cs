@@ -72,7 +72,7 @@ public class Boss07 : BossBase
 	{
 		direction = dir;
 		//更改朝向
-		animatorTrans.localRotation = Quaternion.Euler(0, (dir == 1 ? 0 : 180), 0);
+		animatorTrans.localRotation = Quaternion.Euler(0, (dir == (int)E_Face.Right ? 0 : 180), 0);
 	}
 	
 	//开始功能
