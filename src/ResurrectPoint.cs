@@ -46,12 +46,12 @@ public class ResurrectPoint : MonoBehaviour
     {
         for (int i = 0; i < resetObjects.Length; i++)
         {
-            bool isActive = resetObjects[i].activeSelf;     //保存物体原来的激活状态
+            bool wasActive = resetObjects[i].activeSelf;     //保存物体原来的激活状态
             // BroadcastMessage reaches only active objects, so each object is switched on to
             // receive InitReset and then restored.
             resetObjects[i].SetActive(true);
             resetObjects[i].BroadcastMessage("InitReset", current, SendMessageOptions.DontRequireReceiver);
-            resetObjects[i].SetActive(isActive);            //重新改变到原来的激活状态
+            resetObjects[i].SetActive(wasActive);            //重新改变到原来的激活状态
         }
     }
 
