@@ -45,13 +45,13 @@ public class TutorialTrigger : MonoBehaviour
         // Iterates backwards because items are removed inside the loop.
         for (int i = tutorialArray.Count - 1; i >= 0; i--)
         {
-            GameObject obj = (GameObject)tutorialArray[i];
+            GameObject hint = (GameObject)tutorialArray[i];
             tutorialArray.RemoveAt(i);
             // A hint on screen that paused the game gives the time back before it goes.
-            TutorialItem item = obj ? obj.GetComponent<TutorialItem>() : null;
-            if (item && item.doPause && obj.activeSelf)
+            TutorialItem item = hint ? hint.GetComponent<TutorialItem>() : null;
+            if (item && item.doPause && hint.activeSelf)
                 item.Close();
-            Destroy(obj);
+            Destroy(hint);
         }
     }
 }
