@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class Forg : MonoBehaviour {
 
-	private const string ani1 = "croak_01";
-	private const string ani2 = "hop_01" ;
-	private const string ani3 = "idle_01"; 
+	private const string croakAni = "croak_01";
+	private const string hopAni = "hop_01" ;
+	private const string idleAni = "idle_01"; 
 	private Animation animation;
 	// Use this for initialization
 	void Awake () {
@@ -23,10 +23,10 @@ public class Forg : MonoBehaviour {
 		// Range(1,15) gives 1..14: croak for 1-4, hop for 7-9, idle for 5, 6 and 10-14.
 		int r = Random.Range(1,15);
 		if(r<5)
-			animation.Play(ani1);
+			animation.Play(croakAni);
 		else if(r>6 && r<10)
-			animation.Play(ani2);
+			animation.Play(hopAni);
 		else
-			animation.Play(ani3);
+			animation.Play(idleAni);
 	}
 }
