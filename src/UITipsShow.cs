@@ -11,7 +11,6 @@ public class UITipsShow : MonoBehaviour {
 		self = this;
 	}
 	public void showAlertTip(string tip) {
-		GameObject go = NGUITools.AddChild(gameObject, alertItem);
-		go.GetComponent<AlertItem>().showTip(tip);
+		NGUITools.AddChild(gameObject, alertItem).GetComponent<AlertItem>().showTip(tip);
 	}
 }
