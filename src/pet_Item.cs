@@ -116,7 +116,7 @@ public class pet_Item : MonoBehaviour {
 		needExp =petData.needExp;
 		// needExp comes from config; a zero value here gives an infinite or NaN slider value
 		// rather than an exception, because this is float division.
-		EXP.value = (float)curExp/(float)needExp;
+		EXP.value = (float)curExp/needExp;
 	}
 	
 	//设置Button的显示与影藏
@@ -227,7 +227,7 @@ public class pet_Item : MonoBehaviour {
 			
 			
 			/////////////////////////////////////
-			int a=Pet_Manager.GetPetLevel(petIndex);
+			int petLevel=Pet_Manager.GetPetLevel(petIndex);
 			
 
 			skillText.text=petData.skill;
@@ -239,7 +239,7 @@ public class pet_Item : MonoBehaviour {
 			// Level 3 is the cap: the bar is shown full and the label shows the max-level text.
 			if(Pet_Manager.GetPetLevel(petIndex)<3)
 			{
-				EXP.value=(float)curExp/(float)needExp;
+				EXP.value=(float)curExp/needExp;
 				EXPRate.text=curExp.ToString()+"/"+needExp.ToString();
 				
 				
@@ -441,16 +441,16 @@ public class pet_Item : MonoBehaviour {
 		rewardNum=0;
 		
 		System.Random random=new System.Random();
-		// a is in 0..99. With chances 60 and 30, 0-59 picks slot 0, 60-89 slot 1 and 90-99 slot 2.
-		int a= random.Next(0,100);
-		if(a>=0&&a<chance0)
+		// roll is in 0..99. With chances 60 and 30, 0-59 picks slot 0, 60-89 slot 1 and 90-99 slot 2.
+		int roll= random.Next(0,100);
+		if(roll>=0&&roll<chance0)
 		{
 			try{
 				rewardType=Convert.ToInt32(reward.rewardType[0]);
 				rewardNum=Convert.ToInt32(reward.num[0]);
 			}catch{}
 		}
-		else if(a>=chance0&&a<chance0+chance1)
+		else if(roll>=chance0&&roll<chance0+chance1)
 		{
 			try{
 				rewardType=Convert.ToInt32(reward.rewardType[1]);
@@ -475,7 +475,7 @@ public class pet_Item : MonoBehaviour {
 	public void getReward()
 	{
 		int type =DataUtil.GetInt("petRewardType_"+petIndex);
-		int num=DataUtil.GetInt("petRewardNum_"+petIndex);
+		int amount=DataUtil.GetInt("petRewardNum_"+petIndex);
 		
 		string spriteName=string.Empty;
 
@@ -485,22 +485,22 @@ public class pet_Item : MonoBehaviour {
 		if(type==1)
 		{
 			spriteName="8";
-			GameRecordUtil.AddCurrency(UICurrencyType.Coin,num,UICurrencyType.None);
+			GameRecordUtil.AddCurrency(UICurrencyType.Coin,amount,UICurrencyType.None);
 		}
 		else if(type==2)
 		{
 			spriteName="zuanshi";
-			GameRecordUtil.AddCurrency(UICurrencyType.Diamond,num,UICurrencyType.None);
+			GameRecordUtil.AddCurrency(UICurrencyType.Diamond,amount,UICurrencyType.None);
 		}
 		else if(type==3)
 		{
 			spriteName="citie-icon";
-			GameRecordUtil.AddCurrency(UICurrencyType.Tools2_Magnet,num,UICurrencyType.None);
+			GameRecordUtil.AddCurrency(UICurrencyType.Tools2_Magnet,amount,UICurrencyType.None);
 		}
 		else if(type==4)
 		{
 			spriteName="pingguo";
-			GameRecordUtil.AddCurrency(UICurrencyType.Tools1_Apple,num,UICurrencyType.None);
+			GameRecordUtil.AddCurrency(UICurrencyType.Tools1_Apple,amount,UICurrencyType.None);
 		}
 		rewardSprite.spriteName=spriteName;
 		rewardSprite.MakePixelPerfect();
@@ -510,7 +510,7 @@ public class pet_Item : MonoBehaviour {
 			// its native size.
 			rewardSprite.SetDimensions(144,120);
 		}
-		rewardNumLabel.text="x"+num;
+		rewardNumLabel.text="x"+amount;
 		
 		
 		rewardContent.SetActive(true);
@@ -574,14 +574,14 @@ public class pet_Item : MonoBehaviour {
 	}
 	
 	///是否打开界面
-	public void setButtonVisible(bool flag)
+	public void setButtonVisible(bool visible)
 	{
-		buttonHatch.SetActive(flag);
-		buttonCall.SetActive(flag);
-		EXP.gameObject.SetActive(flag);
-		levelLabel.gameObject.SetActive(flag);
-		hatchCD.gameObject.SetActive(flag);
-		skillInronduce.SetActive(flag);
+		buttonHatch.SetActive(visible);
+		buttonCall.SetActive(visible);
+		EXP.gameObject.SetActive(visible);
+		levelLabel.gameObject.SetActive(visible);
+		hatchCD.gameObject.SetActive(visible);
+		skillInronduce.SetActive(visible);
 	}
 	
 	public void petHatch(int addExp)
@@ -593,7 +593,7 @@ public class pet_Item : MonoBehaviour {
 		if(JuageNum(addExp,needCount)&&tempPetLevel<3)
 		{
 			SubItem(addExp,needCount);
-			bool flag=  Pet_Manager.PetLevelUP(petIndex,addExp);
+			bool leveledUp=  Pet_Manager.PetLevelUP(petIndex,addExp);
 			curExp=Pet_Manager.expValue.cupEXP;
 			needExp=Pet_Manager.expValue.needEXP;
 			// Stores the start time with DateTime.Now.ToString, which DateTime.Parse in isHatchEnd
@@ -602,7 +602,7 @@ public class pet_Item : MonoBehaviour {
 			PlayerPrefs.SetString("isHatchTime"+petIndex.ToString(), DateTime.Now.ToString());
 			hatchCD.gameObject.SetActive(true);
 			lastHatchTime = DateTime.Now;
-			if(flag==true)
+			if(leveledUp==true)
 			{
 				if(petIndex%2==0)
 				{
@@ -654,11 +654,11 @@ public class pet_Item : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// i is the fruit id: 1 apple, 2 orange, 3 banana, 10 watermelon; any other id never passes.
+	/// fruitId is the fruit id: 1 apple, 2 orange, 3 banana, 10 watermelon; any other id never passes.
 	/// </summary>
-	public bool JuageNum(int i, int need){
+	public bool JuageNum(int fruitId, int need){
 		
-		switch(i)
+		switch(fruitId)
 		{
 		case 1:
 			return GameRecordUtil.GetCurrency(UICurrencyType.Tools1_Apple)>=need;
@@ -674,10 +674,10 @@ public class pet_Item : MonoBehaviour {
 		
 	}
 	
-	public void SubItem(int i, int need){
+	public void SubItem(int fruitId, int need){
 		
 		
-		switch(i)
+		switch(fruitId)
 		{
 		case 1:
 			GameRecordUtil.AddCurrency(UICurrencyType.Tools1_Apple,-need,UICurrencyType.None);
