@@ -100,18 +100,18 @@ public class DieOverPanel : MonoBehaviour
     {
         // For example, 15 seconds into a 60 second countdown the pointer is at -90 degrees and the
         // ring is 0.75 full.
-        float internalTm = Time.timeSinceLevelLoad - showTime;
+        float elapsed = Time.timeSinceLevelLoad - showTime;
 
-        if (internalTm > CountDown)
+        if (elapsed > CountDown)
         {
             // Once time runs out, OnClose is called on every frame this panel stays active.
-            internalTm = CountDown;
+            elapsed = CountDown;
             OnClose();
         }
         else
         {
-            CirclePointer.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -360 * internalTm / CountDown));
-            Circlebg.fillAmount = 1 - internalTm / CountDown;
+            CirclePointer.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -360 * elapsed / CountDown));
+            Circlebg.fillAmount = 1 - elapsed / CountDown;
         }
         // Escape is ignored while the red envelope dialog or the currency purchase dialog is open,
         // so the back key closes that dialog first.
@@ -172,8 +172,8 @@ public class DieOverPanel : MonoBehaviour
         // The label text set in OnEnable acts as the mode flag for this button.
         if (updatelab.text.Contains("升级"))
         {
-            GameObject obj = UIManager.instance.ShowPanel("RoleupPanel", 600);
-            obj.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
+            GameObject panel = UIManager.instance.ShowPanel("RoleupPanel", 600);
+            panel.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
             this.gameObject.SetActive(false);
         }
         else if (!AldeniaSDK.Instance.IsDianXin())
@@ -185,8 +185,8 @@ public class DieOverPanel : MonoBehaviour
             int roleID = GameRecordUtil.GetInt("RoleID");
             if (GameRecordUtil.GetRoleLevel(roleID) < ConfigManager.Instance.RoleMaxLevel)
             {
-                GameObject obj = UIManager.instance.ShowPanel("RoleupPanel", 500);
-                obj.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
+                GameObject panel = UIManager.instance.ShowPanel("RoleupPanel", 500);
+                panel.GetComponent<DieUpdatePanel>().preWindow = this.gameObject;
                 return;
             }
             int petNum = Pet_Manager.GetPetUnlockNum();
@@ -206,8 +206,8 @@ public class DieOverPanel : MonoBehaviour
                     }
                     else
                     {
-                        GameObject obj = UIManager.instance.ShowPanel("PetBuyPanel", 600);
-                        obj.GetComponent<petupdatepanel>().preWindow = this.gameObject;
+                        GameObject panel = UIManager.instance.ShowPanel("PetBuyPanel", 600);
+                        panel.GetComponent<petupdatepanel>().preWindow = this.gameObject;
                     }
                     return;
                 }
@@ -215,8 +215,8 @@ public class DieOverPanel : MonoBehaviour
 
             if (petNum < (int)GameDefine.StrongerType.all)
             {
-                GameObject obj = UIManager.instance.ShowPanel("PetBuyPanel", 600);
-                obj.GetComponent<petupdatepanel>().preWindow = this.gameObject;
+                GameObject panel = UIManager.instance.ShowPanel("PetBuyPanel", 600);
+                panel.GetComponent<petupdatepanel>().preWindow = this.gameObject;
                 return;
             }
 
