@@ -56,8 +56,8 @@ public class CameraControl : MonoBehaviour
     /// <summary>
     /// Snaps the camera straight onto the new target and resets the tracked point.
     /// </summary>
-    public void SetTarget(GameObject obj) {
-        target = obj.transform;
+    public void SetTarget(GameObject targetObject) {
+        target = targetObject.transform;
         targetPosition = target.position;
         tr.position = target.position + adjustments;
     }
