@@ -80,9 +80,9 @@ public class BoxOpenPanel : MonoBehaviour {
             return;
 		BoxControl box = gameObject.transform.GetComponentsInChildren<BoxControl>(true)[0];
 		box.BoxClose();
-		GameObject obj = UIManager.instance.GetPanel("Role_Panel");
-		if(obj!=null&&obj.activeSelf){
-			RoleRelatePanel rrpan = obj.GetComponent<RoleRelatePanel>();
+		GameObject rolePanel = UIManager.instance.GetPanel("Role_Panel");
+		if(rolePanel!=null&&rolePanel.activeSelf){
+			RoleRelatePanel rrpan = rolePanel.GetComponent<RoleRelatePanel>();
 			int box_num = GameRecordUtil.GetInt("ChestNum");
 			if(box_num<=0){
 				rrpan.ToBox.SetActive(false);
@@ -98,9 +98,9 @@ public class BoxOpenPanel : MonoBehaviour {
 
 	public void Refresh()
 	{
-		GameObject obj = UIManager.instance.GetPanel("Role_Panel");
-		if(obj!=null&&obj.activeSelf){
-			RoleRelatePanel rrpan = obj.GetComponent<RoleRelatePanel>();
+		GameObject rolePanel = UIManager.instance.GetPanel("Role_Panel");
+		if(rolePanel!=null&&rolePanel.activeSelf){
+			RoleRelatePanel rrpan = rolePanel.GetComponent<RoleRelatePanel>();
 			int box_num = GameRecordUtil.GetInt("ChestNum");
 			if(box_num<=0){
 				rrpan.ToBox.SetActive(false);
