@@ -5,8 +5,8 @@ public class Crow : MonoBehaviour {
 	
 	private const string flyout = "idle_fly_in_01";
 	private const string flyin = "tap_react_01";
-	private const string ani1 = "idle_look_01";
-	private const string ani2 = "idle_ruffle_01";
+	private const string idleLook = "idle_look_01";
+	private const string idleRuffle = "idle_ruffle_01";
 	private Animation animation;
     private bool isInTrigger;
     public GameObject body;
@@ -17,7 +17,7 @@ public class Crow : MonoBehaviour {
 	/// These states are read each frame from the animations that are playing.
 	/// </summary>
 	private bool isFlyin, isFlyout;
-    private bool flag;
+    private bool flyOutPending;
     public float waittime = 3;
 	
 	private void Awake () {
@@ -51,14 +51,14 @@ public class Crow : MonoBehaviour {
 			GameTools.PlayEff(audio, inSound);
 			animation.Play(flyin);
         }
-        flag = false;
+        flyOutPending = false;
         isInTrigger = true;
 	}
 	
 	public void FlyOut()
 	{
-        // flag lets a FlyIn during the wait cancel this fly-out.
-        flag = true;
+        // flyOutPending lets a FlyIn during the wait cancel this fly-out.
+        flyOutPending = true;
         StartCoroutine(waitForTime());
 		
 	}
@@ -67,8 +67,8 @@ public class Crow : MonoBehaviour {
     {
         yield return new WaitForSeconds(waittime);
 
-        // A FlyIn during the wait clears flag and cancels the fly-out.
-        if (flag && (!body.activeSelf || !animation.isPlaying && isFlyin))
+        // A FlyIn during the wait clears flyOutPending and cancels the fly-out.
+        if (flyOutPending && (!body.activeSelf || !animation.isPlaying && isFlyin))
         {
             body.SetActive(true);
             GameTools.PlayEff(audio, outSound);
@@ -78,12 +78,12 @@ public class Crow : MonoBehaviour {
     }
 	
 	private void playAnimition(){
-		// Range(1,10) gives 1..9, so ani1 has a 4 in 9 chance.
-		int r = Random.Range(1,10);
-		if(r<5)
-			animation.Play(ani1);
+		// Range(1,10) gives 1..9, so idleLook has a 4 in 9 chance.
+		int roll = Random.Range(1,10);
+		if(roll<5)
+			animation.Play(idleLook);
 		else 
-			animation.Play(ani2);
+			animation.Play(idleRuffle);
 		
 	}
 
