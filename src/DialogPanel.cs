@@ -9,8 +9,7 @@ public class DialogPanel : MonoBehaviour {
     public UILabel contextLbl;
     public static void Create(int petId, float delay) {
         GameObject dialogPanObj = UIManager.instance.ShowPanel("DialogPanel", 0);
-        DialogPanel dp = dialogPanObj.GetComponent<DialogPanel>();
-        dp.Init(petId, delay);
+        dialogPanObj.GetComponent<DialogPanel>().Init(petId, delay);
     }
 
     public void Init(int petId, float delay) {
