@@ -162,15 +162,15 @@ public class Monster : MonoBehaviour
 			gameObject.SetActive(false);
 		}
 
-		AnimatorStateInfo tmpInfo = animator.GetCurrentAnimatorStateInfo(0);
+		AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 
 		// A disabled trigger marks a dead monster; past 80% of the dead animation the model is
 		// hidden and the coin and effect appear.
 		if (!trigger.enabled)
 		{
-			if (tmpInfo.IsTag("Dead") || isDead)
+			if (stateInfo.IsTag("Dead") || isDead)
 			{
-				if (tmpInfo.normalizedTime > 0.8f)
+				if (stateInfo.normalizedTime > 0.8f)
 				{
 					monster.SetActive(false);
 					CreateBigCoin();
@@ -210,7 +210,7 @@ public class Monster : MonoBehaviour
         }
         else if (doChase && !isHurt)
         {
-            if (isFind && tmpInfo.nameHash == walkHash && !isAttack)
+            if (isFind && stateInfo.nameHash == walkHash && !isAttack)
             {
                 Vector3 dir = PlayerControl.self.transform.position - transform.position;
                 dir.z = 0;
@@ -220,12 +220,12 @@ public class Monster : MonoBehaviour
                 // speed of 6.
                 GetComponent<Rigidbody>().velocity = dir * force * Time.deltaTime;
             }
-            else if (tmpInfo.nameHash == walkHash && isCanWalk && !isAttack)
+            else if (stateInfo.nameHash == walkHash && isCanWalk && !isAttack)
             {
                 GetComponent<Rigidbody>().velocity = new Vector3(direction * force * Time.deltaTime, GetComponent<Rigidbody>().velocity.y, 0);
             }
         }
-        else if (tmpInfo.nameHash == walkHash && isCanWalk && !isAttack)
+        else if (stateInfo.nameHash == walkHash && isCanWalk && !isAttack)
         {
             GetComponent<Rigidbody>().velocity = new Vector3(direction * force * Time.deltaTime, GetComponent<Rigidbody>().velocity.y, 0);
         }
@@ -442,13 +442,13 @@ public class Monster : MonoBehaviour
 		}
 	}
 
-    public void OnFlash(bool var)
+    public void OnFlash(bool visible)
     {
         for (int i = 0; i < bodys.Length; i++)
         {
             if (null != bodys[i])
             {
-                bodys[i].SetActive(var);
+                bodys[i].SetActive(visible);
             }
         }
     }
@@ -530,9 +530,9 @@ public class Monster : MonoBehaviour
     }
 
     ///////////////////打表
-    public void SetHp(int var)
+    public void SetHp(int value)
     {
-        maxHP = var;
+        maxHP = value;
         hp = maxHP;
     }
 
