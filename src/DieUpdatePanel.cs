@@ -310,9 +310,9 @@ public class DieUpdatePanel : MonoBehaviour
                         // as the current lives.
                         cfg = ConfigManager.Instance.GetHeroLevelConfig(level + 2);
                     }
-                    int life2 = cfg.life;
+                    int nextLife = cfg.life;
                     ComFunction.self.ChangeImgName(curLevel.lives, life, "aixin", "aixin01", false);
-                    ComFunction.self.ChangeImgName(nextLevel.lives, life2, "aixin", "aixin01", false);
+                    ComFunction.self.ChangeImgName(nextLevel.lives, nextLife, "aixin", "aixin01", false);
                 }
             }
         }
@@ -390,8 +390,7 @@ public class DieUpdatePanel : MonoBehaviour
             GameObject uiPanel = UIManager.instance.GetPanel("Role_Panel");
             if (uiPanel != null && uiPanel.activeSelf)
             {
-                RoleRelatePanel role = uiPanel.GetComponent<RoleRelatePanel>();
-                role.SendMessage("UpdateAll");
+                uiPanel.GetComponent<RoleRelatePanel>().SendMessage("UpdateAll");
             }
 
             updateEffect.SetActive(false);
