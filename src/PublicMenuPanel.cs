@@ -56,13 +56,13 @@ public class PublicMenuPanel : MonoBehaviour
     {
         // A hero counts as owned-and-maxed when its level reaches RoleMaxLevel; the gift for that
         // hero is then no longer worth offering.
-        bool roleDashen = GameRecordUtil.GetRoleLevel(4) < ConfigManager.Instance.RoleMaxLevel;
+        bool dashengBelowMax = GameRecordUtil.GetRoleLevel(4) < ConfigManager.Instance.RoleMaxLevel;
 
-        bool roleJijia = GameRecordUtil.GetRoleLevel(8) < ConfigManager.Instance.RoleMaxLevel;
+        bool jijiaBelowMax = GameRecordUtil.GetRoleLevel(8) < ConfigManager.Instance.RoleMaxLevel;
 
         // The Jijia gift shows only when hero 4 is maxed and hero 8 is not; every other case falls
         // back to the Dasheng gift.
-        if (!roleDashen && roleJijia)
+        if (!dashengBelowMax && jijiaBelowMax)
             UIManager.instance.ShowPanel("Panel_JijiaGift", 1200);
         else
             UIManager.instance.ShowPanel("Panel_DashengGift", 1200);
@@ -77,8 +77,8 @@ public class PublicMenuPanel : MonoBehaviour
         // The load starts before the loading panel is shown so the panel can track this operation
         // and open LogoMAIN when it finishes.
         AsyncOperation async = Application.LoadLevelAsync("opening");
-        GameObject LoadingMode = UIManager.instance.ShowPanel("Panel_LOADING", 500);
-        LoadingMode.GetComponent<LoadingPanel>().setNextPanel(async, "LogoMAIN", false);
+        GameObject loadingPanel = UIManager.instance.ShowPanel("Panel_LOADING", 500);
+        loadingPanel.GetComponent<LoadingPanel>().setNextPanel(async, "LogoMAIN", false);
 
     }
 
