@@ -61,11 +61,11 @@ public class DoRecord : MonoBehaviour
                 continue;
             }
 
-            GameObject prefab = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
-            prefab.transform.parent = this.transform;
-            prefab.gameObject.SetActive (true);
+            GameObject clone = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
+            clone.transform.parent = this.transform;
+            clone.gameObject.SetActive (true);
 
-            RecordInfo record = prefab.GetComponent<RecordInfo> ();
+            RecordInfo record = clone.GetComponent<RecordInfo> ();
             record.Deserialize (item);
             item.isActive = true;
             recordDataList.RemoveAt (i);
@@ -100,11 +100,11 @@ public class DoRecord : MonoBehaviour
             if (string.Empty == prefabName) {
                 continue;
             }
-            GameObject prefab = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
-            prefab.transform.parent = this.transform;
-            prefab.gameObject.SetActive (true);
+            GameObject clone = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
+            clone.transform.parent = this.transform;
+            clone.gameObject.SetActive (true);
 
-            RecordInfo record = prefab.GetComponent<RecordInfo> ();
+            RecordInfo record = clone.GetComponent<RecordInfo> ();
             record.Deserialize (this.recordDataList[i]);
             this.recordDataList [i].isActive = true;
         }
@@ -125,32 +125,32 @@ public class DoRecord : MonoBehaviour
             if (string.Empty == prefabName) {
                 continue;
             }
-            GameObject prefab = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
-            prefab.gameObject.SetActive (true);
+            GameObject clone = Instantiate (Resources.Load (prefabName, typeof(GameObject))) as GameObject;
+            clone.gameObject.SetActive (true);
 
-            RecordInfo record = prefab.GetComponent<RecordInfo>();
+            RecordInfo record = clone.GetComponent<RecordInfo>();
             record.Deserialize (this.recordDataList[i]);
             recordDataList.RemoveAt (i);
 
-            MeshRenderer m = prefab.GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = clone.GetComponent<MeshRenderer>();
             // Objects with children or several materials stay unmerged; the rest are grouped under
             // one parent per prefab name for mesh combining.
-            if(prefab.transform.childCount > 0 || m.materials.Length > 1){
-                prefab.transform.parent = this.transform;
+            if(clone.transform.childCount > 0 || meshRenderer.materials.Length > 1){
+                clone.transform.parent = this.transform;
             }else{
                 // TryGetValue resets parent to null on a miss, so a parent from an earlier prefab
                 // is not reused.
                 combineMeshParents.TryGetValue(prefabName,out parent);
                 if(null == parent){
                     parent = new GameObject();
-                    parent.name = "combineMeshes_" + prefab.name;
+                    parent.name = "combineMeshes_" + clone.name;
                     parent.AddComponent<CombineMeshes>();
                     parent.transform.parent = this.transform;
                     parent.transform.localPosition = Vector3.zero;
                     parent.transform.localScale = Vector3.one;
                     combineMeshParents.Add(prefabName,parent);
                 }
-                prefab.transform.parent = parent.transform;
+                clone.transform.parent = parent.transform;
             }
         }
         foreach(GameObject go in combineMeshParents.Values){
