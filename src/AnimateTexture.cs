@@ -13,8 +13,8 @@ public class AnimateTexture : MonoBehaviour
     {
         if (renderer == null || columns < 1 || rows < 1)
             return;
-        int n = columns * rows;
-        index = ((index % n) + n) % n;
+        int frameCount = columns * rows;
+        index = ((index % frameCount) + frameCount) % frameCount;
         Vector2 size = new Vector2(1f / columns, 1f / rows);
         renderer.material.mainTextureScale = size;
         renderer.material.mainTextureOffset = new Vector2(index % columns * size.x, 1f - (index / columns + 1) * size.y);
