@@ -21,8 +21,7 @@ public class SlideTrigger : MonoBehaviour
         // or when the player is not moving backwards.
         if (isBounce || PlayerControl.self.speed >= 0)
         {
-            SplineController sc = gameObject.GetComponent<SplineController>();
-            PlayerControl.self.start_slide(sc, slideTime);
+            PlayerControl.self.start_slide(gameObject.GetComponent<SplineController>(), slideTime);
             // slideInit is set only on the first qualifying step.
             if (!isTriggered)
             {
