@@ -173,9 +173,9 @@ public class DieUpdatePanel : MonoBehaviour
     /// <summary>
     /// 改变具体数据
     /// </summary>
-    /// <param name="roleID">多个角色ID中的哪个角色</param>
+    /// <param name="roleIndex">多个角色ID中的哪个角色</param>
     /// <param name="level">角色的等级</param>
-    public void UpdateChangeData(int roleID, int level)
+    public void UpdateChangeData(int roleIndex, int level)
     {
         //显示组合按钮
         if (!GameRecordUtil.IsHasRoleLevelMoreThan2())
@@ -196,7 +196,7 @@ public class DieUpdatePanel : MonoBehaviour
             btn2.SetActive(false);
         }
 
-        if (curUseLevel < level && curUseRole == roleID)
+        if (curUseLevel < level && curUseRole == roleIndex)
         {
             // Toggling off and then on restarts the effect even if it was already active.
             updateEffect.SetActive(false);
@@ -204,10 +204,10 @@ public class DieUpdatePanel : MonoBehaviour
         }
 
         curUseLevel = level;
-        curUseRole = roleID;
+        curUseRole = roleIndex;
         // The config is keyed by one-based level; for example, level index 2 reads config level 3.
         HeroLevelConfig cfg = ConfigManager.Instance.GetHeroLevelConfig(level + 1);
-        Debug.Log("roleID:::::::" + roleID + "level:::" + level);
+        Debug.Log("roleID:::::::" + roleIndex + "level:::" + level);
         if (cfg != null)
         {//特效                
             // This uses curLevel.lives[level], so lives must have more entries than the highest
